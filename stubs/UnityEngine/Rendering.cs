@@ -1,0 +1,249 @@
+// Stand-in for Unity's rendering components: Camera (a perspective projection), Renderer and its kinds (visibility
+// set by the host), Material, Shader, Texture, ParticleSystem, Animator and Canvas. Nothing is drawn.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float depth { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public Color backgroundColor { get; set; }
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in GameObject.All)
+                {
+                    if (go._destroyed || !go.activeInHierarchy || go.tag != "MainCamera") continue;
+                    Camera c = go.GetComponent<Camera>();
+                    if (null != c && c.enabled) return c;
+                }
+                return null;
+            }
+        }
+
+        // Screen point of a world position: x, y in pixels from the bottom-left, z the depth along the view.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 v = WorldToViewportPoint(position);
+            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+        }
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float halfH = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
+            float halfW = halfH * aspect;
+            return new Vector3(0.5f + local.x / halfW * 0.5f, 0.5f + local.y / halfH * 0.5f, local.z);
+        }
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float halfH = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * position.z;
+            float halfW = halfH * aspect;
+            Vector3 local = new Vector3((position.x / pixelWidth - 0.5f) * 2f * halfW, (position.y / pixelHeight - 0.5f) * 2f * halfH, position.z);
+            return transform.position + transform.rotation * local;
+        }
+    }
+
+    public partial class Renderer : Component
+    {
+        bool _isVisible;
+        Material[] _materials = new Material[0];
+        bool _instanced;
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+
+        // Set by the host (the camera's culling); a change sends OnBecameVisible/OnBecameInvisible.
+        public bool isVisible
+        {
+            get { return _isVisible; }
+            set
+            {
+                if (_isVisible == value) return;
+                _isVisible = value;
+                gameObject.SendMessage(value ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return _materials.Length > 0 ? _materials[0] : null; }
+            set { _materials = new Material[] { value }; _instanced = false; }
+        }
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])_materials.Clone(); }
+            set { _materials = (Material[])value.Clone(); _instanced = false; }
+        }
+        // Like Unity, the first use gives the renderer its own copies of its materials.
+        public Material material
+        {
+            get { return materials.Length > 0 ? _materials[0] : null; }
+            set { sharedMaterial = value; _instanced = true; }
+        }
+        public Material[] materials
+        {
+            get
+            {
+                if (!_instanced)
+                {
+                    for (int i = 0; i < _materials.Length; i++)
+                    {
+                        if (null != _materials[i]) _materials[i] = new Material(_materials[i]) { name = _materials[i].name + " (Instance)" };
+                    }
+                    _instanced = true;
+                }
+                return (Material[])_materials.Clone();
+            }
+            set { sharedMaterials = value; _instanced = true; }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class ParticleSystemRenderer : Renderer { }
+    public partial class SkinnedMeshRenderer : Renderer { }
+
+    public class LineRenderer : Renderer
+    {
+        Vector3[] _positions = new Vector3[0];
+        public float startWidth { get; set; } = 1f;
+        public float endWidth { get; set; } = 1f;
+        public int positionCount { get { return _positions.Length; } set { Array.Resize(ref _positions, value); } }
+        public void SetPositions(Vector3[] positions) { _positions = (Vector3[])positions.Clone(); }
+        public int GetPositions(Vector3[] positions)
+        {
+            Array.Copy(_positions, positions, Math.Min(positions.Length, _positions.Length));
+            return _positions.Length;
+        }
+        public Vector3 GetPosition(int index) { return _positions[index]; }
+        public void SetPosition(int index, Vector3 position) { _positions[index] = position; }
+        public void SetWidth(float start, float end)
+        {
+            startWidth = start;
+            endWidth = end;
+        }
+    }
+
+    public class TrailRenderer : Renderer
+    {
+        public int clearCount { get; private set; }
+        public void Clear() { clearCount++; }
+    }
+
+    public partial class Material : Object
+    {
+        readonly Dictionary<int, object> _props = new Dictionary<int, object>();
+        public Shader shader { get; set; }
+        public int renderQueue { get; set; } = -1;
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+            name = null == shader ? "" : shader.name;
+        }
+        public Material(Material source)
+        {
+            shader = source.shader;
+            name = source.name;
+            renderQueue = source.renderQueue;
+            foreach (KeyValuePair<int, object> p in source._props) _props[p.Key] = p.Value;
+        }
+
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public bool HasProperty(string name) { return _props.ContainsKey(Shader.PropertyToID(name)); }
+        public bool HasProperty(int nameID) { return _props.ContainsKey(nameID); }
+        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
+        public void SetFloat(int nameID, float value) { _props[nameID] = value; }
+        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
+        public float GetFloat(int nameID) { return Get(nameID, 0f); }
+        public void SetInt(string name, int value) { SetFloat(name, value); }
+        public void SetInt(int nameID, int value) { SetFloat(nameID, value); }
+        public int GetInt(string name) { return (int)GetFloat(name); }
+        public int GetInt(int nameID) { return (int)GetFloat(nameID); }
+        public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
+        public void SetColor(int nameID, Color value) { _props[nameID] = value; }
+        public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
+        public Color GetColor(int nameID) { return Get(nameID, Color.white); }
+        public void SetTexture(string name, Texture value) { _props[Shader.PropertyToID(name)] = value; }
+        public Texture GetTexture(string name) { return Get<Texture>(Shader.PropertyToID(name), null); }
+        public void SetVector(string name, Vector4 value) { _props[Shader.PropertyToID(name)] = value; }
+        public Vector4 GetVector(string name) { return Get(Shader.PropertyToID(name), Vector4.zero); }
+        T Get<T>(int nameID, T fallback)
+        {
+            object v;
+            return _props.TryGetValue(nameID, out v) && v is T t ? t : fallback;
+        }
+    }
+
+    public partial class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> _known = new Dictionary<string, Shader>();
+        public bool isSupported { get; set; } = true;
+        public int maximumLOD { get; set; } = -1;
+
+        public Shader(string name)
+        {
+            this.name = name;
+        }
+        // Finds a shader by name: the ones the host or a loaded bundle made known.
+        public static Shader Find(string name)
+        {
+            Shader s;
+            return _known.TryGetValue(name, out s) && s ? s : null;
+        }
+        public static void Register(Shader shader) { _known[shader.name] = shader; }
+        static readonly Dictionary<string, int> _ids = new Dictionary<string, int>();
+        public static int PropertyToID(string name)
+        {
+            int id;
+            if (!_ids.TryGetValue(name, out id)) _ids[name] = id = _ids.Count + 1;
+            return id;
+        }
+    }
+
+    public partial class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public partial class ParticleSystem : Component
+    {
+        public float startSize { get; set; } = 1f;
+        public float playbackSpeed { get; set; } = 1f;
+        public float startSpeed { get; set; } = 5f;
+        public float startLifetime { get; set; } = 5f;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Clear() { }
+    }
+
+    public partial class Animator : Behaviour
+    {
+        public float speed { get; set; } = 1f;
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public partial class Canvas : Behaviour
+    {
+        public bool overrideSorting { get; set; }
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+    }
+}
