@@ -19,8 +19,8 @@ public class MqttConnector
     /// </summary>
     readonly LinkedList<Byte[]> _eventList = new LinkedList<Byte[]>();
     /// <summary>
-    /// The check is i &gt; max, so up to max + 1 messages are handled per OnUpdate (11 with the
-    /// default 10). With no onPublish set, queued messages are dropped without counting.
+    /// At most max messages are handled per OnUpdate. With no onPublish set, queued messages are
+    /// dropped without counting.
     /// </summary>
     public int messageOneFrameMax = 10;
 
@@ -324,7 +324,7 @@ public class MqttConnector
         var i = 0;
         while (true)
         {
-            if (i > messageOneFrameMax)
+            if (i >= messageOneFrameMax)
             {
                 break;
             }
