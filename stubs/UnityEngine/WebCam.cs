@@ -1,0 +1,74 @@
+// Stand-in for Unity's web camera (WebCamTexture, WebCamDevice) and user authorization: the host sets the
+// devices, the frame the camera shows and the user's answer to an authorization request.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct WebCamDevice
+    {
+        public WebCamDevice(string name, bool isFrontFacing = false) { this.name = name; this.isFrontFacing = isFrontFacing; }
+        public string name { get; private set; }
+        public bool isFrontFacing { get; private set; }
+    }
+
+    public class WebCamTexture : Texture
+    {
+        static Color32[] _frame = new Color32[0];
+        static int _frameWidth;
+        static int _frameHeight;
+
+        // Host side: the cameras present and the frame they show.
+        public static WebCamDevice[] devices { get; set; } = new WebCamDevice[0];
+        public static void SetFrame(Color32[] pixels, int width, int height)
+        {
+            _frame = pixels;
+            _frameWidth = width;
+            _frameHeight = height;
+        }
+
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
+        {
+            this.deviceName = deviceName;
+            this.requestedWidth = requestedWidth;
+            this.requestedHeight = requestedHeight;
+        }
+
+        public string deviceName { get; set; }
+        public int requestedWidth { get; set; }
+        public int requestedHeight { get; set; }
+        public bool isPlaying { get; private set; }
+        // As in Unity, the size is the camera's own (here the frame's), not the requested one.
+        public override int width { get { return _frameWidth; } }
+        public override int height { get { return _frameHeight; } }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public Color32[] GetPixels32() { return (Color32[])_frame.Clone(); }
+    }
+
+    public enum UserAuthorization { WebCam = 1, Microphone = 2 }
+
+    public static partial class Application
+    {
+        static readonly HashSet<UserAuthorization> _authorized = new HashSet<UserAuthorization>();
+
+        // Host side: what the user answers the next requests, how many were made, and a fresh start.
+        public static bool userAnswer { get; set; }
+        public static int authorizationRequests { get; private set; }
+        public static void ResetUserAuthorization()
+        {
+            _authorized.Clear();
+            authorizationRequests = 0;
+            userAnswer = false;
+        }
+
+        public static AsyncOperation RequestUserAuthorization(UserAuthorization mode)
+        {
+            authorizationRequests++;
+            if (userAnswer) _authorized.Add(mode);
+            return new AsyncOperation();
+        }
+
+        public static bool HasUserAuthorization(UserAuthorization mode) { return _authorized.Contains(mode); }
+    }
+}
