@@ -5,13 +5,9 @@ public class ParticleData
     public ParticleSystem particle;
     public float startSize;
     public ParticleData() { }
-    /// <summary>
-    /// Passes startSize as the factor, so the resulting size is startSize squared rather than
-    /// startSize; for example, a startSize of 2 becomes 4.
-    /// </summary>
     public void ResetScale()
     {
-        SetScale(this.startSize);
+        SetScale(1);
     }
     public void SetScale(float scale)
     {

@@ -47,6 +47,7 @@ public class MapEditorCameraControl : MonoBehaviour {
 	void Awake()
 	{
 		_t = transform;
+		_tMainCam = _t;
 	}
 	
 	void Start()
@@ -66,6 +67,7 @@ public class MapEditorCameraControl : MonoBehaviour {
 		if(null == _target)
 			return;
 		
+		HandlePlayerInput();
 		CalcDesirePosition();
 		UpdatePosition();	
 	}

@@ -59,7 +59,7 @@ namespace UnityEngine
     {
         bool _isVisible;
         Material[] _materials = new Material[0];
-        bool _instanced;
+        readonly HashSet<Material> _own = new HashSet<Material>();
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
@@ -79,34 +79,33 @@ namespace UnityEngine
         public Material sharedMaterial
         {
             get { return _materials.Length > 0 ? _materials[0] : null; }
-            set { _materials = new Material[] { value }; _instanced = false; }
+            set { _materials = new Material[] { value }; }
         }
         public Material[] sharedMaterials
         {
             get { return (Material[])_materials.Clone(); }
-            set { _materials = (Material[])value.Clone(); _instanced = false; }
+            set { _materials = (Material[])value.Clone(); }
         }
-        // Like Unity, the first use gives the renderer its own copies of its materials.
+        // Like Unity, the first use gives the renderer its own copy: material of the first slot, materials of each.
         public Material material
         {
-            get { return materials.Length > 0 ? _materials[0] : null; }
-            set { sharedMaterial = value; _instanced = true; }
+            get { return _materials.Length > 0 ? Own(0) : null; }
+            set { sharedMaterial = value; _own.Add(value); }
         }
         public Material[] materials
         {
             get
             {
-                if (!_instanced)
-                {
-                    for (int i = 0; i < _materials.Length; i++)
-                    {
-                        if (null != _materials[i]) _materials[i] = new Material(_materials[i]) { name = _materials[i].name + " (Instance)" };
-                    }
-                    _instanced = true;
-                }
+                for (int i = 0; i < _materials.Length; i++) Own(i);
                 return (Material[])_materials.Clone();
             }
-            set { sharedMaterials = value; _instanced = true; }
+            set { sharedMaterials = value; _own.UnionWith(value); }
+        }
+        Material Own(int i)
+        {
+            Material m = _materials[i];
+            if (null != m && !_own.Contains(m)) _own.Add(_materials[i] = new Material(m) { name = m.name + " (Instance)" });
+            return _materials[i];
         }
     }
 
