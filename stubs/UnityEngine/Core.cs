@@ -80,8 +80,10 @@ namespace UnityEngine
         {
             this.name = name;
             All.Add(this);
-            AddComponentInternal(new Transform());
-            foreach (Type t in components) AddComponent(t);
+            // A Transform kind among the components (RectTransform) takes the plain Transform's place.
+            Type tt = Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
+            AddComponentInternal((Component)Activator.CreateInstance(tt, true));
+            foreach (Type t in components) if (t != tt) AddComponent(t);
         }
 
         public Transform transform { get { return (Transform)_components[0]; } }
