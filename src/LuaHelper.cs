@@ -563,9 +563,9 @@ public class LuaHelper {
         _posList.Clear();
         Vector3 center = new Vector3(x1, y, z1);
         _posList.Add(center);
-        Vector3 dir = new Vector3(x2 - x1, 0, z2 - z1);
+        Vector3 dir = new Vector3(x2 - x1, 0, z2 - z1).normalized * R;
         // Rotates the direction by half the angle so the arc spans the sector evenly around the
-        // original heading; the radius is the length from point 1 to point 2, and R is not used.
+        // original heading; the radius is R, whatever the distance from point 1 to point 2.
         dir = Quaternion.Euler(new Vector3(0, -(angle / 2), 0)) * dir;
         float baseangle = Vector3.Angle(Vector3.right, dir) - angle / 2;
         // Clamping to the exact angle makes the last point land on the edge and end the loop, even
@@ -591,8 +591,7 @@ public class LuaHelper {
         DrawPoints(posList, 0.5f, new Color(r, g, b));
     }
     /// <summary>
-    /// Draws a closed loop by joining the last point back to the first; the fixed DURATION is used,
-    /// not the duration argument.
+    /// Draws a closed loop by joining the last point back to the first, for the given duration.
     /// </summary>
     public static void DrawPoints(List<Vector3> posList, float duration, Color color)
     {
@@ -603,7 +602,7 @@ public class LuaHelper {
             {
                 nextIdx = 0;
             }
-            Debug.DrawLine(posList[i], posList[nextIdx], color, DURATION);
+            Debug.DrawLine(posList[i], posList[nextIdx], color, duration);
         }
     }
 
@@ -725,9 +724,9 @@ public class LuaHelper {
         }
         using (filestream)
         {
-            // clip.samples counts frames per channel, so for multi-channel clips this array holds
-            // only part of the interleaved data.
-            float[] samples = new float[clip.samples];//创建样本数组 樣本数量等于audioclip的长度，和streaming是否打开有关
+            // clip.samples counts frames per channel, so the interleaved data of all channels needs
+            // samples times channels values.
+            float[] samples = new float[clip.samples * clip.channels];//创建样本数组 樣本数量等于audioclip的长度，和streaming是否打开有关
 
             clip.GetData(samples, 0);//实际上是给数组samples中填入数据
             Int16[] intData = new Int16[samples.Length];
@@ -795,7 +794,7 @@ public class LuaHelper {
             Byte[] datastring = System.Text.Encoding.UTF8.GetBytes("data");
             filestream.Write(datastring, 0, 4);
 
-            Byte[] subChunk2 = BitConverter.GetBytes(samples.Length * channels * 2);
+            Byte[] subChunk2 = BitConverter.GetBytes(samples.Length * 2);
             filestream.Write(subChunk2, 0, 4);
 
             filestream.Close();

@@ -100,19 +100,16 @@ namespace UnityEngine
             if (_activeSelf == value) return;
             List<Behaviour> before = ActiveBehaviours();
             _activeSelf = value;
-            List<Behaviour> after = ActiveBehaviours();
             if (value)
             {
                 foreach (Component c in ComponentsBelow())
                 {
                     if (c.gameObject.activeInHierarchy) c.EnsureAwake();
                 }
-                foreach (Behaviour b in after) if (!before.Contains(b)) b.SendEnable(true);
             }
-            else
-            {
-                foreach (Behaviour b in before) if (!after.Contains(b)) b.SendEnable(false);
-            }
+            List<Behaviour> after = ActiveBehaviours();
+            foreach (Behaviour b in after) if (!before.Contains(b)) b.SendEnable(true);
+            foreach (Behaviour b in before) if (!after.Contains(b)) b.SendEnable(false);
         }
 
         List<Behaviour> ActiveBehaviours()
