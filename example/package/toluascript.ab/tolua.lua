@@ -1,0 +1,1 @@
+-- tolua's own scripts ship in this bundle; the stand-in needs none of them.
