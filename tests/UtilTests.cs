@@ -1,0 +1,44 @@
+using System.IO;
+using System.Text;
+using Xunit;
+
+public class UtilTests
+{
+    [Fact]
+    public void CompareVersionComparesNumbersInTurn()
+    {
+        Assert.Equal(1, StringUtil.CompareVersion("1.10", "1.9"));
+        Assert.Equal(-1, StringUtil.CompareVersion("1.2.3", "1.2.4"));
+        Assert.Equal(0, StringUtil.CompareVersion("2.0", "2.0"));
+        Assert.Equal(1, StringUtil.CompareVersion("2.0.1", "2.0"));
+    }
+
+    [Fact]
+    public void StrConversionsGiveZeroForBadText()
+    {
+        Assert.Equal(0, StringUtil.Str2Int("abc"));
+        Assert.Equal(0L, StringUtil.Str2Long("12x"));
+        Assert.Equal(0f, StringUtil.Str2Float(""));
+        Assert.Equal(1234567890123L, StringUtil.Str2Long("1234567890123"));
+        Assert.Equal(1.5f, StringUtil.Str2Float("1.5"));
+        Assert.Equal("a%20b%2F%E4%B8%AD", StringUtil.URLEncode("a b/中"));
+    }
+
+    [Fact]
+    public void HashesMatchKnownValues()
+    {
+        Assert.Equal(0xCBF43926L, CRC.Crc32.GetCrc32(Encoding.ASCII.GetBytes("123456789")));
+        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5Util.HashString("abc", null));
+    }
+
+    [Fact]
+    public void WritesCreateTheFolderOrReturnTheError()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string file = Path.Combine(dir, "a", "b.txt");
+        Assert.Equal("", IOUtil.WriteAllText(file, "hi"));
+        Assert.Equal("hi", IOUtil.ReadAllText(file));
+        Assert.NotEqual("", IOUtil.WriteAllBytes(Path.Combine(file, "c.bin"), new byte[1]));
+        IOUtil.DeleteDirectory(dir, true);
+    }
+}
