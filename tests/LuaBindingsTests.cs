@@ -6,7 +6,7 @@ using Xunit;
 
 public class LuaBindingsTests
 {
-    static LuaState NewState()
+    internal static LuaState NewState()
     {
         EngineLoop.Reset();
         LuaState L = new LuaState();
@@ -14,14 +14,9 @@ public class LuaBindingsTests
         return L;
     }
 
-    static List<string> Log(LuaState L)
+    static string[] Log(LuaState L)
     {
-        List<string> log = new List<string>();
-        foreach (object o in L.DoString<LuaTable>("return log").ToArray())
-        {
-            log.Add((string)o);
-        }
-        return log;
+        return System.Array.ConvertAll(L.DoString<LuaTable>("return log").ToArray(), o => (string)o);
     }
 
     [Fact]

@@ -22,7 +22,7 @@ public class GameServer : IDisposable
         new Thread(Accept) { IsBackground = true }.Start();
     }
 
-    public int Port { get; private set; }
+    public int Port { get; }
 
     void Accept()
     {

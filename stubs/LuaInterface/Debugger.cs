@@ -8,11 +8,6 @@ namespace LuaInterface
             UnityEngine.Debug.Log(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            UnityEngine.Debug.LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             UnityEngine.Debug.LogError(message);

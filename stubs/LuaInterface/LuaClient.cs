@@ -1,10 +1,10 @@
-// Stand-in for tolua's LuaClient: the MonoBehaviour that owns the Lua state. Awake creates it, opens
-// libraries, binds the project's classes (LuaBinder), loads scripts and starts Main; OnDestroy disposes it.
+// Stand-in for tolua's LuaClient: the MonoBehaviour that owns the Lua state. Awake creates it, opens libraries,
+// binds the project's classes (LuaBinder), loads scripts and starts the subclass's main script; OnDestroy disposes it.
 using UnityEngine;
 
 namespace LuaInterface
 {
-    public class LuaClient : MonoBehaviour
+    public abstract class LuaClient : MonoBehaviour
     {
         protected LuaState luaState = null;
 
@@ -31,18 +31,10 @@ namespace LuaInterface
             StartMain();
         }
 
-        protected virtual void StartMain()
-        {
-            luaState.DoFile("Main.lua");
-            CallMain();
-        }
+        // The subclass runs its main script and calls into it.
+        protected abstract void StartMain();
 
-        protected virtual void CallMain()
-        {
-            LuaFunction main = luaState.GetFunction("Main");
-            main.Call();
-            main.Dispose();
-        }
+        protected abstract void CallMain();
 
         public virtual void Destroy()
         {

@@ -13,8 +13,8 @@ namespace LuaInterface
 
     public enum LuaTypes
     {
-        LUA_TNONE = -1, LUA_TNIL = 0, LUA_TBOOLEAN = 1, LUA_TLIGHTUSERDATA = 2, LUA_TNUMBER = 3,
-        LUA_TSTRING = 4, LUA_TTABLE = 5, LUA_TFUNCTION = 6, LUA_TUSERDATA = 7, LUA_TTHREAD = 8,
+        LUA_TNONE = -1, LUA_TNIL = 0, LUA_TBOOLEAN = 1, LUA_TNUMBER = 3,
+        LUA_TSTRING = 4, LUA_TTABLE = 5, LUA_TFUNCTION = 6, LUA_TUSERDATA = 7,
     }
 
     [AttributeUsage(AttributeTargets.Method)]
@@ -44,11 +44,6 @@ namespace LuaInterface
         internal static string ToStr(Lua l, int idx)
         {
             return Encoding.UTF8.GetString(l.ToBuffer(idx, false));
-        }
-
-        internal static string TypeName(IntPtr L, int idx)
-        {
-            return Get(L).TypeName(idx);
         }
 
         public static int lua_gettop(IntPtr L) { return Get(L).GetTop(); }
@@ -101,7 +96,7 @@ namespace LuaInterface
 
         internal static LuaException ArgError(IntPtr L, int idx, string expected)
         {
-            return new LuaException(string.Format("bad argument #{0} ({1} expected, got {2})", idx, expected, TypeName(L, idx)));
+            return new LuaException(string.Format("bad argument #{0} ({1} expected, got {2})", idx, expected, Get(L).TypeName(idx)));
         }
 
         public static int luaL_throw(IntPtr L, string message)

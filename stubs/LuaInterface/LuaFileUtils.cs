@@ -37,30 +37,20 @@ namespace LuaInterface
             }
         }
 
-        public string FindFile(string fileName)
-        {
-            if (!fileName.EndsWith(".lua"))
-            {
-                fileName += ".lua";
-            }
-            foreach (string dir in new string[] { LuaConst.luaDir, LuaConst.toluaDir })
-            {
-                string path = Path.Combine(dir, fileName);
-                if (File.Exists(path))
-                {
-                    return path;
-                }
-            }
-            return null;
-        }
-
-        // The script's bytes, or null when there is none.
+        // The script's bytes (fileName ends in .lua), or null when there is none.
         public byte[] ReadFile(string fileName)
         {
             if (!beZip)
             {
-                string path = FindFile(fileName);
-                return null == path ? null : File.ReadAllBytes(path);
+                foreach (string dir in new string[] { LuaConst.luaDir, LuaConst.toluaDir })
+                {
+                    string path = Path.Combine(dir, fileName);
+                    if (File.Exists(path))
+                    {
+                        return File.ReadAllBytes(path);
+                    }
+                }
+                return null;
             }
             string key = Key(fileName);
             foreach (KeyValuePair<string, byte[]> file in _bundleFiles)

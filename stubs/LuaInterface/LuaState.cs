@@ -89,11 +89,6 @@ end";
             _defaultMetaRef = NewClass();
         }
 
-        internal Lua Lua
-        {
-            get { return _lua; }
-        }
-
         internal static LuaState Get(IntPtr L)
         {
             return _states[Lua.FromIntPtr(L).MainThread.Handle];
@@ -196,15 +191,7 @@ end";
             foreach (KeyValuePair<Type, int> m in _metas)
             {
                 _lua.RawGetInteger(LuaRegistry.Index, m.Value);
-                int baseMeta = null == m.Key.BaseType ? 0 : MetaOf(m.Key.BaseType);
-                if (baseMeta == _defaultMetaRef)
-                {
-                    _lua.PushNil();
-                }
-                else
-                {
-                    _lua.RawGetInteger(LuaRegistry.Index, baseMeta);
-                }
+                _lua.RawGetInteger(LuaRegistry.Index, MetaOf(m.Key.BaseType));
                 RawSetField(".base");
                 _lua.Pop(1);
             }
@@ -290,7 +277,7 @@ end";
             _lua.Pop(1);
             if (beLogMiss)
             {
-                Debugger.LogWarning("Lua function " + name + " not exists");
+                UnityEngine.Debug.LogWarning("Lua function " + name + " not exists");
             }
             return null;
         }

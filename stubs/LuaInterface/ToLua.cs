@@ -198,7 +198,7 @@ namespace LuaInterface
         {
             if (null == o)
             {
-                return t.IsValueType && typeof(void) != t ? Activator.CreateInstance(t) : null;
+                return t.IsValueType ? Activator.CreateInstance(t) : null;
             }
             if (t.IsInstanceOfType(o))
             {

@@ -13,26 +13,22 @@ namespace ProtoBuf
         static readonly UTF8Encoding _encoding = new UTF8Encoding();
 
         readonly Stream _stream;
-        readonly PB.Meta.TypeModel _model;
-        readonly PB.SerializationContext _context;
         PB.ProtoReader _reader;
 
         public ProtoReader(Stream source, Meta.TypeModel model, SerializationContext context)
-            : this(source, null == model ? null : model._model, null == context ? null : context._context, -1)
+            : this(source, model, context, -1)
         {
         }
 
         public ProtoReader(Stream source, Meta.TypeModel model, SerializationContext context, int length)
-            : this(source, null == model ? null : model._model, null == context ? null : context._context, length)
+            : this(source, PB.ProtoReader.Create(source, null == model ? null : model._model, null == context ? null : context._context, length))
         {
         }
 
-        ProtoReader(Stream source, PB.Meta.TypeModel model, PB.SerializationContext context, int length)
+        ProtoReader(Stream source, PB.ProtoReader reader)
         {
             _stream = source;
-            _model = model;
-            _context = context;
-            _reader = PB.ProtoReader.Create(source, model, context, length);
+            _reader = reader;
         }
 
         /// <summary>
@@ -40,7 +36,7 @@ namespace ProtoBuf
         /// </summary>
         public static ProtoReader NewDefaultProtoReader(Stream source)
         {
-            return new ProtoReader(source, PB.Meta.RuntimeTypeModel.Default, null, -1);
+            return new ProtoReader(source, PB.ProtoReader.Create(source, PB.Meta.RuntimeTypeModel.Default, null, -1));
         }
 
         public static UTF8Encoding getEncoding()
@@ -61,9 +57,10 @@ namespace ProtoBuf
         /// </summary>
         public void Reset()
         {
-            _reader.Dispose();
+            PB.ProtoReader old = _reader;
             _stream.Position = 0;
-            _reader = PB.ProtoReader.Create(_stream, _model, _context, -1);
+            _reader = PB.ProtoReader.Create(_stream, old.Model, old.Context, -1);
+            old.Dispose();
         }
 
         public int FieldNumber { get { return _reader.FieldNumber; } }
