@@ -19,20 +19,13 @@ public class AstarPath : MonoBehaviour
         public AstarWorkItem(Func<bool, bool> update) { this.update = update; }
     }
 
+    // A destroyed one compares equal to null, so active needs no clearing.
     void Awake()
     {
         active = this;
     }
 
-    void OnDestroy()
-    {
-        if (ReferenceEquals(active, this))
-        {
-            active = null;
-        }
-    }
-
-    // Queued work runs on the next Update, or at once on a flush; an item stays queued until it returns true.
+    // Queued work runs at a flush, forced; an item stays queued until it returns true.
     public void AddWorkItem(AstarWorkItem item)
     {
         _workItems.Add(item);
@@ -40,17 +33,7 @@ public class AstarPath : MonoBehaviour
 
     public void FlushWorkItems(bool unblockOnComplete, bool block)
     {
-        RunWorkItems(true);
-    }
-
-    void Update()
-    {
-        RunWorkItems(false);
-    }
-
-    void RunWorkItems(bool force)
-    {
-        while (_workItems.Count > 0 && _workItems[0].update(force))
+        while (_workItems.Count > 0 && _workItems[0].update(true))
         {
             _workItems.RemoveAt(0);
         }

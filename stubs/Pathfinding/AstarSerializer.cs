@@ -47,7 +47,6 @@ namespace Pathfinding.Serialization
 
         public void CloseDeserialize()
         {
-            _graph = null;
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         static readonly Dictionary<string, Func<object[], object>> _handlers = new Dictionary<string, Func<object[], object>>();
 
@@ -18,9 +18,7 @@ namespace UnityEngine
 
         readonly string _className;
 
-        public AndroidJavaObject(string className, params object[] args) { _className = className; }
-
-        public string className { get { return _className; } }
+        public AndroidJavaObject(string className) { _className = className; }
 
         T Invoke<T>(string memberName, object[] args)
         {
@@ -35,7 +33,6 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) { return Invoke<T>(methodName, args); }
         public void CallStatic(string methodName, params object[] args) { Invoke<object>(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return Invoke<T>(methodName, args); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -11,16 +11,11 @@ namespace UnityEngine
 {
     public static partial class Application
     {
-        static string _streamingAssetsPath;
         static readonly string _root = Path.Combine(Path.GetTempPath(), "unity-stand-in-" + Environment.ProcessId);
         // The installed package folder (an apk's contents on Android); the host sets it.
         public static string dataPath { get; set; } = Path.Combine(_root, "package");
         public static string persistentDataPath { get; set; } = Path.Combine(_root, "persistent");
-        public static string streamingAssetsPath
-        {
-            get { return _streamingAssetsPath ?? "jar:file://" + dataPath + "!/assets"; }
-            set { _streamingAssetsPath = value; }
-        }
+        public static string streamingAssetsPath { get { return "jar:file://" + dataPath + "!/assets"; } }
 
         // A path or file URL as a file path: `<dataPath>!assets/x` and `jar:file://<dataPath>!/assets/x` mean `<dataPath>/assets/x`.
         internal static string FilePath(string pathOrUrl)
@@ -33,9 +28,7 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
-        readonly Dictionary<string, byte[]> _entries = new Dictionary<string, byte[]>();
         readonly List<Object> _assets = new List<Object>();
-        bool _assetsMade;
 
         public static AssetBundle LoadFromFile(string path)
         {
@@ -60,7 +53,7 @@ namespace UnityEngine
                         if (entry.FullName.EndsWith("/")) continue;
                         MemoryStream data = new MemoryStream();
                         using (Stream s = entry.Open()) s.CopyTo(data);
-                        bundle._entries[entry.FullName] = data.ToArray();
+                        bundle.MakeAssets(entry.FullName, data.ToArray());
                     }
                 }
             }
@@ -72,20 +65,14 @@ namespace UnityEngine
             return bundle;
         }
 
-        // Every asset, made once per bundle: a .png entry gives its Texture2D, then a Sprite over it with the same name.
         public Object[] LoadAllAssets()
         {
-            if (!_assetsMade)
-            {
-                _assetsMade = true;
-                foreach (KeyValuePair<string, byte[]> entry in _entries) MakeAssets(entry.Key, entry.Value);
-            }
             return _assets.ToArray();
         }
 
         public T LoadAsset<T>(string name) where T : Object
         {
-            foreach (Object o in LoadAllAssets())
+            foreach (Object o in _assets)
             {
                 if (o.name == name && o is T t) return t;
             }
@@ -104,10 +91,10 @@ namespace UnityEngine
             {
                 foreach (Object o in _assets) DestroyImmediate(o, true);
             }
-            _entries.Clear();
             _destroyed = true;
         }
 
+        // The assets are made when the bundle loads: a .png entry gives its Texture2D, then a Sprite over it with the same name.
         void MakeAssets(string entry, byte[] data)
         {
             string ext = Path.GetExtension(entry).ToLowerInvariant();
@@ -192,7 +179,6 @@ namespace UnityEngine
     // Reads the whole file when made; any URL but file:// and jar:file:// ends in an error.
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        readonly byte[] _bytes;
         AssetBundle _assetBundle;
 
         public WWW(string url)
@@ -208,21 +194,19 @@ namespace UnityEngine
             }
             else
             {
-                _bytes = File.ReadAllBytes(file);
+                bytes = File.ReadAllBytes(file);
             }
         }
 
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
-        public override bool keepWaiting { get { return !isDone; } }
-        public byte[] bytes { get { return _bytes ?? new byte[0]; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
+        public override bool keepWaiting { get { return false; } }
+        public byte[] bytes { get; private set; }
         public AssetBundle assetBundle
         {
             get
             {
-                if (null == _assetBundle && null != _bytes) _assetBundle = AssetBundle.LoadFromMemory(_bytes);
+                if (null == _assetBundle && null != bytes) _assetBundle = AssetBundle.LoadFromMemory(bytes);
                 return _assetBundle;
             }
         }
@@ -258,14 +242,12 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        readonly byte[] _bytes;
-
         internal TextAsset(byte[] bytes)
         {
-            _bytes = bytes;
+            this.bytes = bytes;
         }
-        public byte[] bytes { get { return _bytes; } }
-        public string text { get { return Encoding.UTF8.GetString(_bytes); } }
+        public byte[] bytes { get; private set; }
+        public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
     public partial class Texture2D : Texture
@@ -287,11 +269,10 @@ namespace UnityEngine
     public partial class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect };
+            return new Sprite { texture = texture };
         }
     }
 }

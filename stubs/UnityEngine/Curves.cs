@@ -8,7 +8,6 @@ namespace UnityEngine
         public float inTangent;
         public float outTangent;
 
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time;
@@ -26,7 +25,6 @@ namespace UnityEngine
 
         public float Evaluate(float time)
         {
-            if (keys.Length == 0) return 0f;
             if (time <= keys[0].time) return keys[0].value;
             for (int i = 1; i < keys.Length; i++)
             {

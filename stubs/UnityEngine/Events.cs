@@ -3,20 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> _calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { _calls.Add(call); }
-        public void RemoveListener(UnityAction call) { _calls.RemoveAll(c => c.Equals(call)); }
-        public void RemoveAllListeners() { _calls.Clear(); }
-        public void Invoke()
-        {
-            foreach (UnityAction c in _calls.ToArray()) c();
-        }
-    }
 
     public class UnityEvent<T0>
     {

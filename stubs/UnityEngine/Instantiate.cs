@@ -8,10 +8,10 @@ namespace UnityEngine
 {
     public partial class Object
     {
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
             Component comp = original as Component;
-            GameObject src = null == comp ? (GameObject)original : comp.gameObject;
+            GameObject src = null == comp ? original as GameObject : comp.gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = GameObject.CloneTree(src, null, map);
             clone.transform.position = src.transform.position;
@@ -21,12 +21,7 @@ namespace UnityEngine
                 if (p.Key is Component c) CopyFields(c, (Component)p.Value, map);
             }
             clone.Activate(src.activeSelf);
-            return map[original];
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
+            return (T)map[original];
         }
 
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UI: RectTransform (anchoredPosition, sizeDelta and pivot in screen pixels under the canvas)
-// and UnityEngine.UI's Graphic kinds, Selectable and GraphicRaycaster (a rectangle test per raycast-target Graphic).
+// Stand-in for Unity's UI: RectTransform (anchoredPosition and sizeDelta in screen pixels under the canvas, pivot centred)
+// and UnityEngine.UI's Graphic kinds and GraphicRaycaster (a rectangle test per raycast-target Graphic).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -15,15 +15,12 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 
+        // The rectangle is centred on the position (edges included).
         internal bool Contains(Vector2 screenPoint)
         {
             Vector3 p = position;
-            Rect r = rect;
-            float x = screenPoint.x - p.x - r.x, y = screenPoint.y - p.y - r.y;
-            return x >= 0f && y >= 0f && x <= r.width && y <= r.height;
+            return Mathf.Abs(screenPoint.x - p.x) * 2f <= sizeDelta.x && Mathf.Abs(screenPoint.y - p.y) * 2f <= sizeDelta.y;
         }
     }
 }
@@ -33,29 +30,20 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public bool raycastTarget { get; set; } = true;
-        public Color color { get; set; } = Color.white;
-        public virtual Material material { get; set; }
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        public Material material { get; set; }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite { get; set; }
     }
 
-    public class Text : MaskableGraphic
-    {
-        public string text { get; set; } = "";
-    }
+    public class Text : Graphic { }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture { get; set; }
     }
-
-    public class Selectable : UIBehaviour { }
 
     public class GraphicRaycaster : BaseRaycaster
     {
@@ -77,8 +65,9 @@ namespace UnityEngine.UI
             for (int i = graphics.Length - 1; i >= 0; i--)
             {
                 Graphic g = graphics[i];
-                if (!g.isActiveAndEnabled || !g.raycastTarget || null == g.rectTransform || !g.rectTransform.Contains(eventData.position)) continue;
-                resultAppendList.Add(new RaycastResult { gameObject = g.gameObject, module = this, depth = i, index = resultAppendList.Count, screenPosition = eventData.position });
+                RectTransform rt = g.transform as RectTransform;
+                if (!g.isActiveAndEnabled || !g.raycastTarget || null == rt || !rt.Contains(eventData.position)) continue;
+                resultAppendList.Add(new RaycastResult { gameObject = g.gameObject });
             }
         }
     }

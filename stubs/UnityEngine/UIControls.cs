@@ -11,7 +11,7 @@ namespace UnityEngine.UI
         public UnityEvent<Vector2> onValueChanged { get; } = new UnityEvent<Vector2>();
     }
 
-    public class InputField : Selectable
+    public class InputField : UIBehaviour
     {
         string _text = "";
         public UnityEvent<string> onValueChanged { get; } = new UnityEvent<string>();
@@ -30,7 +30,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Dropdown : Selectable
+    public class Dropdown : UIBehaviour
     {
         public class OptionData
         {

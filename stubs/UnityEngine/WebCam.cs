@@ -6,9 +6,8 @@ namespace UnityEngine
 {
     public struct WebCamDevice
     {
-        public WebCamDevice(string name, bool isFrontFacing = false) { this.name = name; this.isFrontFacing = isFrontFacing; }
+        public WebCamDevice(string name) { this.name = name; }
         public string name { get; private set; }
-        public bool isFrontFacing { get; private set; }
     }
 
     public class WebCamTexture : Texture
@@ -29,13 +28,9 @@ namespace UnityEngine
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
         {
             this.deviceName = deviceName;
-            this.requestedWidth = requestedWidth;
-            this.requestedHeight = requestedHeight;
         }
 
-        public string deviceName { get; set; }
-        public int requestedWidth { get; set; }
-        public int requestedHeight { get; set; }
+        public string deviceName { get; private set; }
         public bool isPlaying { get; private set; }
         // As in Unity, the size is the camera's own (here the frame's), not the requested one.
         public override int width { get { return _frameWidth; } }
