@@ -16,7 +16,6 @@ namespace UnityEngine
         public string name { get; set; }
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return _instanceId; }
         public override int GetHashCode() { return _instanceId; }
         public override bool Equals(object other) { return other is Object o ? this == o : (null == other && _destroyed); }
         public override string ToString() { return _destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
@@ -50,17 +49,6 @@ namespace UnityEngine
             if (null != go) go.transform.root.gameObject._dontDestroyOnLoad = true;
         }
         internal virtual void DestroyNow() { _destroyed = true; }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in GameObject.All)
-            {
-                if (!go.activeInHierarchy) continue;
-                T c = go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return null;
-        }
     }
 
     [Flags]
@@ -93,34 +81,29 @@ namespace UnityEngine
         {
             get { return _activeSelf && (null == transform.parent || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
             if (_activeSelf == value) return;
-            List<Behaviour> before = ActiveBehaviours();
-            _activeSelf = value;
-            if (value)
-            {
-                foreach (Component c in ComponentsBelow())
-                {
-                    if (c.gameObject.activeInHierarchy) c.EnsureAwake();
-                }
-            }
-            List<Behaviour> after = ActiveBehaviours();
-            foreach (Behaviour b in after) if (!before.Contains(b)) b.SendEnable(true);
-            foreach (Behaviour b in before) if (!after.Contains(b)) b.SendEnable(false);
+            ChangeActive(() => _activeSelf = value);
         }
 
-        List<Behaviour> ActiveBehaviours()
+        // Makes a change that may switch objects below this one on or off, then sends what it switched: Awake then
+        // OnEnable for each component now active (as Unity does on activation and on Instantiate), OnDisable for each
+        // one no longer active.
+        internal void ChangeActive(Action change)
         {
-            List<Behaviour> list = new List<Behaviour>();
+            List<Behaviour> before = new List<Behaviour>();
             foreach (Component c in ComponentsBelow())
             {
-                Behaviour b = c as Behaviour;
-                if (null != b && b.isActiveAndEnabled && b._awoken) list.Add(b);
+                if (c is Behaviour b && b._awoken && b.isActiveAndEnabled) before.Add(b);
             }
-            return list;
+            change();
+            foreach (Component c in ComponentsBelow())
+            {
+                if (c.gameObject.activeInHierarchy) c.EnsureAwake();
+                if (c is Behaviour b && b._awoken && !b._destroyed && b.isActiveAndEnabled != before.Contains(b)) b.SendEnable(!before.Contains(b));
+            }
         }
 
         internal IEnumerable<Component> ComponentsBelow()
@@ -191,16 +174,6 @@ namespace UnityEngine
             foreach (Component c in _components) if (!c._destroyed && c is T t) list.Add(t);
             foreach (Transform child in transform._children) child.gameObject.CollectInChildren(list, includeInactive);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; null != t; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (null != c && t.gameObject.activeInHierarchy) return c;
-            }
-            return default(T);
-        }
-
         public static GameObject Find(string name)
         {
             string path = name.TrimStart('/');
@@ -217,12 +190,6 @@ namespace UnityEngine
                 }
                 if (ok && (!name.StartsWith("/") || null == t.parent)) return go;
             }
-            return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in All) if (!go._destroyed && go.activeInHierarchy && go.tag == tag) return go;
             return null;
         }
 
@@ -267,7 +234,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject.transform; } }
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-        public bool CompareTag(string t) { return _gameObject.tag == t; }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
@@ -276,7 +242,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { _gameObject.GetComponentsInChildren(includeInactive, result); }
         public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 
@@ -322,8 +287,9 @@ namespace UnityEngine
         {
             if (_awoken || _destroyed) return;
             _awoken = true;
-            if (this is MonoBehaviour) Invoke("Awake", new object[0]);
-            if (this is MonoBehaviour) EngineLoop.QueueStart(this);
+            if (!(this is MonoBehaviour)) return;
+            Invoke("Awake", new object[0]);
+            EngineLoop.QueueStart(this);
         }
 
         internal void DestroyComponent()
@@ -386,16 +352,6 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (null == routine) return;
-            routine.done = true;
-            _coroutines.Remove(routine);
-        }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in _coroutines.ToArray()) if (co.Holds(routine)) StopCoroutine(co);
-        }
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in _coroutines) co.done = true;
@@ -414,18 +370,10 @@ namespace UnityEngine
     }
 
     public class YieldInstruction { }
-    public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float _until;
-        public WaitForSecondsRealtime(float time) { _until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < _until; } }
     }
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -453,7 +401,6 @@ namespace UnityEngine
             _owner = owner;
             _stack.Push(routine);
         }
-        internal bool Holds(IEnumerator routine) { return _stack.Contains(routine); }
 
         bool Waiting()
         {
@@ -529,7 +476,6 @@ namespace UnityEngine
             _parent._children.Insert(Math.Max(0, Math.Min(index, _parent._children.Count)), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -538,26 +484,18 @@ namespace UnityEngine
             Vector3 pos = position;
             Quaternion rot = rotation;
             Vector3 scale = lossyScale;
-            bool wasActive = gameObject.activeInHierarchy;
-            if (null != _parent) _parent._children.Remove(this);
-            _parent = p;
-            if (null != p) p._children.Add(this);
+            gameObject.ChangeActive(() =>
+            {
+                if (null != _parent) _parent._children.Remove(this);
+                _parent = p;
+                if (null != p) p._children.Add(this);
+            });
             if (worldPositionStays)
             {
                 position = pos;
                 rotation = rot;
                 Vector3 ps = null == p ? Vector3.one : p.lossyScale;
                 _localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
-            if (wasActive != gameObject.activeInHierarchy)
-            {
-                bool now = !wasActive;
-                foreach (Component c in gameObject.ComponentsBelow())
-                {
-                    if (!(c is Behaviour b) || !b.enabled || !c.gameObject.activeInHierarchy && now) continue;
-                    if (now) c.EnsureAwake();
-                    if (c._awoken) b.SendEnable(now);
-                }
             }
         }
         static float Div(float a, float b) { return 0f == b ? a : a / b; }
@@ -575,15 +513,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) { return Find(n); }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; null != t; t = t._parent) if (ReferenceEquals(t, p)) return true;
-            return false;
-        }
-        public void DetachChildren()
-        {
-            foreach (Transform c in _children.ToArray()) c.SetParent(null, true);
-        }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
         public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
@@ -622,39 +551,7 @@ namespace UnityEngine
             return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            position += null == relativeTo ? translation : relativeTo.TransformDirection(translation);
-        }
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) _localRotation = _localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            if (relativeTo == Space.Self) _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
         public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -665,14 +562,11 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
-
     // The host's side of the engine: it resets the world and runs frames with a chosen delta.
     public static class EngineLoop
     {
         static readonly List<Component> _startQueue = new List<Component>();
         static readonly List<KeyValuePair<Object, float>> _destroyQueue = new List<KeyValuePair<Object, float>>();
-        public static event Action onReset;
 
         internal static void QueueStart(Component c) { _startQueue.Add(c); }
         internal static void QueueDestroy(Object obj, float at) { _destroyQueue.Add(new KeyValuePair<Object, float>(obj, at)); }
@@ -690,7 +584,6 @@ namespace UnityEngine
             Time.Reset();
             Screen.SetResolution(1280, 720, false);
             Input.Reset();
-            if (null != onReset) onReset();
         }
 
         // Destroys every object that was not kept with DontDestroyOnLoad, as loading a scene does.
@@ -750,7 +643,6 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.Advance(deltaTime);
-            Input.BeginFrame();
             RunStarts();
             Send("Update");
             foreach (MonoBehaviour mb in Running())
@@ -767,7 +659,6 @@ namespace UnityEngine
                 d.Key._destroyPending = false;
                 Object.DestroyImmediate(d.Key);
             }
-            Input.EndFrame();
         }
 
         public static void Frames(int count) { Frames(count, 1f / 30f); }

@@ -20,7 +20,7 @@ namespace UnityEngine
             {
                 if (p.Key is Component c) CopyFields(c, (Component)p.Value, map);
             }
-            clone.Activate(src.activeSelf);
+            clone.SetActive(src.activeSelf);
             return (T)map[original];
         }
 
@@ -87,18 +87,6 @@ namespace UnityEngine
             }
             foreach (Transform child in src.transform._children) CloneTree(child.gameObject, t, map);
             return go;
-        }
-
-        // Activates the built clone: Awake then OnEnable for each component, as Unity does on Instantiate.
-        internal void Activate(bool active)
-        {
-            _activeSelf = active;
-            foreach (Component c in ComponentsBelow())
-            {
-                if (!c.gameObject.activeInHierarchy) continue;
-                c.EnsureAwake();
-                if (c is Behaviour b && b.isActiveAndEnabled) b.SendEnable(true);
-            }
         }
     }
 }

@@ -8,16 +8,6 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public static Camera main
         {
@@ -36,22 +26,10 @@ namespace UnityEngine
         // Screen point of a world position: x, y in pixels from the bottom-left, z the depth along the view.
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
-        }
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfH = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
-            float halfW = halfH * aspect;
-            return new Vector3(0.5f + local.x / halfW * 0.5f, 0.5f + local.y / halfH * 0.5f, local.z);
-        }
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            float halfH = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * position.z;
-            float halfW = halfH * aspect;
-            Vector3 local = new Vector3((position.x / pixelWidth - 0.5f) * 2f * halfW, (position.y / pixelHeight - 0.5f) * 2f * halfH, position.z);
-            return transform.position + transform.rotation * local;
+            float halfH = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
+            float halfW = halfH * Screen.width / Screen.height;
+            return new Vector3((0.5f + local.x / halfW * 0.5f) * Screen.width, (0.5f + local.y / halfH * 0.5f) * Screen.height, local.z);
         }
     }
 
@@ -62,7 +40,6 @@ namespace UnityEngine
         readonly HashSet<Material> _own = new HashSet<Material>();
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         // Set by the host (the camera's culling); a change sends OnBecameVisible/OnBecameInvisible.
         public bool isVisible
@@ -110,7 +87,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class ParticleSystemRenderer : Renderer { }
     public partial class SkinnedMeshRenderer : Renderer { }
 
     public class LineRenderer : Renderer
@@ -118,15 +94,8 @@ namespace UnityEngine
         Vector3[] _positions = new Vector3[0];
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
-        public int positionCount { get { return _positions.Length; } set { Array.Resize(ref _positions, value); } }
         public void SetPositions(Vector3[] positions) { _positions = (Vector3[])positions.Clone(); }
-        public int GetPositions(Vector3[] positions)
-        {
-            Array.Copy(_positions, positions, Math.Min(positions.Length, _positions.Length));
-            return _positions.Length;
-        }
         public Vector3 GetPosition(int index) { return _positions[index]; }
-        public void SetPosition(int index, Vector3 position) { _positions[index] = position; }
         public void SetWidth(float start, float end)
         {
             startWidth = start;
@@ -144,7 +113,6 @@ namespace UnityEngine
     {
         readonly Dictionary<int, object> _props = new Dictionary<int, object>();
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
 
         public Material(Shader shader)
         {
@@ -155,14 +123,10 @@ namespace UnityEngine
         {
             shader = source.shader;
             name = source.name;
-            renderQueue = source.renderQueue;
             foreach (KeyValuePair<int, object> p in source._props) _props[p.Key] = p.Value;
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public bool HasProperty(string name) { return _props.ContainsKey(Shader.PropertyToID(name)); }
-        public bool HasProperty(int nameID) { return _props.ContainsKey(nameID); }
         public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public void SetFloat(int nameID, float value) { _props[nameID] = value; }
         public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
@@ -177,8 +141,6 @@ namespace UnityEngine
         public Color GetColor(int nameID) { return Get(nameID, Color.white); }
         public void SetTexture(string name, Texture value) { _props[Shader.PropertyToID(name)] = value; }
         public Texture GetTexture(string name) { return Get<Texture>(Shader.PropertyToID(name), null); }
-        public void SetVector(string name, Vector4 value) { _props[Shader.PropertyToID(name)] = value; }
-        public Vector4 GetVector(string name) { return Get(Shader.PropertyToID(name), Vector4.zero); }
         T Get<T>(int nameID, T fallback)
         {
             object v;
@@ -190,7 +152,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Shader> _known = new Dictionary<string, Shader>();
         public bool isSupported { get; set; } = true;
-        public int maximumLOD { get; set; } = -1;
 
         public Shader(string name)
         {
@@ -222,12 +183,6 @@ namespace UnityEngine
     {
         public float startSize { get; set; } = 1f;
         public float playbackSpeed { get; set; } = 1f;
-        public float startSpeed { get; set; } = 5f;
-        public float startLifetime { get; set; } = 5f;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Clear() { }
     }
 
     public partial class Animator : Behaviour
@@ -241,7 +196,6 @@ namespace UnityEngine
     {
         public bool overrideSorting { get; set; }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
     }
