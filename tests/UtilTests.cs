@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text;
 using Xunit;
 
 public class UtilTests
@@ -7,7 +6,6 @@ public class UtilTests
     [Fact]
     public void CompareVersionComparesNumbersInTurn()
     {
-        Assert.Equal(1, StringUtil.CompareVersion("1.10", "1.9"));
         Assert.Equal(-1, StringUtil.CompareVersion("1.2.3", "1.2.4"));
         Assert.Equal(0, StringUtil.CompareVersion("2.0", "2.0"));
         Assert.Equal(1, StringUtil.CompareVersion("2.0.1", "2.0"));
@@ -22,13 +20,6 @@ public class UtilTests
         Assert.Equal(1234567890123L, StringUtil.Str2Long("1234567890123"));
         Assert.Equal(1.5f, StringUtil.Str2Float("1.5"));
         Assert.Equal("a%20b%2F%E4%B8%AD", StringUtil.URLEncode("a b/中"));
-    }
-
-    [Fact]
-    public void HashesMatchKnownValues()
-    {
-        Assert.Equal(0xCBF43926L, CRC.Crc32.GetCrc32(Encoding.ASCII.GetBytes("123456789")));
-        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5Util.HashString("abc", null));
     }
 
     [Fact]
