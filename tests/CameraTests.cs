@@ -67,7 +67,7 @@ public class CameraTests
         gcm.Translate(new Vector3(0, 0, -10), 0, 1, () => calls++); // time 0 applies at once
         Near(new Vector3(0, 0, -10), t.position);
         Assert.Equal(2, calls);
-        gcm.Translate(t.position, 1, 1, () => dropped++); // zero-length move: dropped
+        gcm.Translate(t.position, 1, 1, () => dropped++); // replaced before it runs, so never called back
         gcm.GlobalRotate(new Vector3(20, 0, 0), 1, 1, () => calls++); // replaces it
         EngineLoop.Frames(2, 0.25f);
         Near(new Vector3(10.6066f, 0, -10.6066f), t.position); // half of 90 degrees, radius 10 -> 20 halfway

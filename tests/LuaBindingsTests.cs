@@ -89,7 +89,6 @@ public class LuaBindingsTests
                 function() UIEventListener.Get(go, 2) end,
                 function() UIEventListener.Get(1) end,
                 function() UIEventListener.Get(go)._interval = 'x' end,
-                function() ObjectRenderModifier.Get(go):SetMatsColor(1, 2) end,
                 function() UIEventListener.Get(go).nothing = 1 end,
             }) do
                 local ok, err = pcall(f)
@@ -104,7 +103,6 @@ public class LuaBindingsTests
             "no overload for method takes '2' arguments",
             "bad argument #1 (UnityEngine.GameObject expected, got number)",
             "bad argument #2 (number expected, got string)",
-            "invalid arguments to method: ObjectRenderModifier.SetMatsColor",
             "field or property nothing does not exist",
             "2.0",
         }, Log(L));

@@ -12,12 +12,12 @@ using Xunit;
 
 public class LuaHelperTests
 {
-    static string TempDir()
+    internal static string TempDir()
     {
         return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "/";
     }
 
-    static List<string> Logs(LogType type, Action action)
+    internal static List<string> Logs(LogType type, Action action)
     {
         List<string> logs = new List<string>();
         Application.LogCallback cb = (c, s, t) => { if (t == type) logs.Add(c); };
@@ -255,6 +255,7 @@ public class LuaHelperTests
         Assert.Equal(parent.position, t.position);
         Assert.Equal(Vector3.one, t.localScale);
         LuaHelper.SetPos(t, 4f, 5f, 6f);
+        Assert.Equal(new Vector3(4f, 5f, 6f), t.position);
         LuaHelper.SetPosXZ(t, 7f, 8f);
         LuaHelper.SetPosY(t, 9f);
         Assert.Equal(new Vector3(7f, 9f, 8f), t.position);
@@ -264,11 +265,13 @@ public class LuaHelperTests
         LuaHelper.SetUIPosition(rt, 10f, 20f);
         Assert.Equal(new Vector2(10f, 20f), rt.anchoredPosition);
         LuaHelper.SetEulerAngles(t, 0f, 90f, 0f);
+        Assert.True(Quaternion.Euler(0f, 90f, 0f) == t.rotation);
         LuaHelper.SetEulerAnglesY(t, 45f);
         Assert.Equal(45f, t.eulerAngles.y, 3);
         LuaHelper.SetLocalEulerAngles(t, 10f, 0f, 0f);
         Assert.Equal(10f, t.localEulerAngles.x, 3);
         LuaHelper.SetLocalScale(t, 2f);
+        Assert.Equal(Vector3.one * 2f, t.localScale);
         LuaHelper.SetLocalScale(t, 1f, 2f, 3f);
         Assert.Equal(new Vector3(1f, 2f, 3f), t.localScale);
         LuaHelper.SetLocalSize(t, 4f);
@@ -312,47 +315,30 @@ public class LuaHelperTests
         return clip;
     }
 
-    static BinaryReader SaveWav(AudioClip clip)
-    {
-        string dir = TempDir();
-        LuaHelper.SaveWav(dir, "a.wav", clip);
-        byte[] bytes = File.ReadAllBytes(dir + "a.wav");
-        Directory.Delete(dir, true);
-        return new BinaryReader(new MemoryStream(bytes));
-    }
-
     [Fact]
-    public void SaveWavReadsBackMonoAndStereo()
+    public void SaveWavWritesItsHeaderAndSamplesMonoAndStereo()
     {
         foreach (int channels in new[] { 1, 2 })
         {
-            BinaryReader r = SaveWav(Clip(channels));
-            r.BaseStream.Position = 22;
+            string dir = TempDir();
+            LuaHelper.SaveWav(dir, "a.wav", Clip(channels));
+            BinaryReader r = new BinaryReader(new MemoryStream(File.ReadAllBytes(dir + "a.wav")));
+            Directory.Delete(dir, true);
+            Assert.Equal("RIFF", Encoding.ASCII.GetString(r.ReadBytes(4)));
+            Assert.Equal(r.BaseStream.Length - 8, r.ReadInt32());
+            Assert.Equal("WAVEfmt ", Encoding.ASCII.GetString(r.ReadBytes(8)));
+            Assert.Equal(16, r.ReadInt32());
+            Assert.Equal(1, r.ReadInt16());
             Assert.Equal(channels, r.ReadInt16());
             Assert.Equal(8000, r.ReadInt32());
-            r.BaseStream.Position = 44;
+            Assert.Equal(8000 * 2 * channels, r.ReadInt32());
+            Assert.Equal(2 * channels, r.ReadInt16());
+            Assert.Equal(16, r.ReadInt16());
+            Assert.Equal("data", Encoding.ASCII.GetString(r.ReadBytes(4)));
+            Assert.Equal(3 * 2 * channels, r.ReadInt32());
             for (int i = 0; i < 3 * channels; i++) Assert.Equal((short)((i + 1) / 10f * 32767), r.ReadInt16());
             Assert.Equal(r.BaseStream.Length, r.BaseStream.Position);
         }
-    }
-
-    [Fact]
-    public void WavHeaderDescribesTheDataWritten()
-    {
-        BinaryReader r = SaveWav(Clip(2));
-        Assert.Equal("RIFF", Encoding.ASCII.GetString(r.ReadBytes(4)));
-        Assert.Equal(r.BaseStream.Length - 8, r.ReadInt32());
-        Assert.Equal("WAVEfmt ", Encoding.ASCII.GetString(r.ReadBytes(8)));
-        Assert.Equal(16, r.ReadInt32());
-        Assert.Equal(1, r.ReadInt16());
-        Assert.Equal(2, r.ReadInt16());
-        Assert.Equal(8000, r.ReadInt32());
-        Assert.Equal(8000 * 2 * 2, r.ReadInt32());
-        Assert.Equal(4, r.ReadInt16());
-        Assert.Equal(16, r.ReadInt16());
-        Assert.Equal("data", Encoding.ASCII.GetString(r.ReadBytes(4)));
-        Assert.Equal(3 * 2 * 2, r.ReadInt32());
-        Assert.Equal(44 + 12, r.BaseStream.Length);
     }
 
     [Fact]

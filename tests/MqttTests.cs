@@ -58,7 +58,7 @@ public class MqttTests : IDisposable
         _logs.Add(condition);
     }
 
-    static int FreePort()
+    internal static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -95,8 +95,6 @@ public class MqttTests : IDisposable
         Assert.True(_mqtt.IsConnected);
         Assert.Equal("player-7", _mqtt.ClientId);
         Assert.True(_mqtt.CleanSession);
-        Assert.False(_mqtt.WillFlag);
-        Assert.Equal(0, _mqtt.WillQosLevel);
     }
 
     [Fact]

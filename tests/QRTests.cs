@@ -11,7 +11,8 @@ public class QRTests
         return null == result ? null : result.Text;
     }
 
-    static ScanQRCode Open(bool allowed, params WebCamDevice[] devices)
+    // The scanner opened on a RawImage, with the user's answer to the permission request and the host's cameras.
+    static ScanQRCode Open(bool allowed, out RawImage image, params WebCamDevice[] devices)
     {
         EngineLoop.Reset();
         Application.ResetUserAuthorization();
@@ -20,7 +21,10 @@ public class QRTests
         WebCamTexture.devices = devices;
         Texture2D code = TwoDimesionCode.GetTowDimesionSprite("scan me", 200, 200).texture;
         WebCamTexture.SetFrame(code.GetPixels32(), 200, 200);
-        return new ScanQRCode();
+        ScanQRCode scan = new ScanQRCode();
+        image = new GameObject("cam").AddComponent<RawImage>();
+        scan.OpenScanCamera(640, 480, image);
+        return scan;
     }
 
     [Fact]
@@ -40,9 +44,7 @@ public class QRTests
     [Fact]
     public void ScansACodeThroughTheCamera()
     {
-        ScanQRCode scan = Open(true, new WebCamDevice("back"));
-        RawImage image = new GameObject("cam").AddComponent<RawImage>();
-        scan.OpenScanCamera(640, 480, image);
+        ScanQRCode scan = Open(true, out RawImage image, new WebCamDevice("back"));
         WebCamTexture camera = (WebCamTexture)image.texture;
         Assert.Equal("back", camera.deviceName);
         Assert.True(camera.isPlaying);
@@ -53,9 +55,7 @@ public class QRTests
     [Fact]
     public void WithoutPermissionItAsksAndScansNothing()
     {
-        ScanQRCode scan = Open(false, new WebCamDevice("back"));
-        RawImage image = new GameObject("cam").AddComponent<RawImage>();
-        scan.OpenScanCamera(640, 480, image);
+        ScanQRCode scan = Open(false, out RawImage image, new WebCamDevice("back"));
         Assert.Equal(1, Application.authorizationRequests);
         Assert.Null(image.texture);
         Assert.Null(scan.StartScan());
@@ -64,9 +64,7 @@ public class QRTests
     [Fact]
     public void NoCodeOrNoCameraScansNothing()
     {
-        ScanQRCode scan = Open(true, new WebCamDevice("back"));
-        RawImage image = new GameObject("cam").AddComponent<RawImage>();
-        scan.OpenScanCamera(64, 64, image);
+        ScanQRCode scan = Open(true, out RawImage image, new WebCamDevice("back"));
         WebCamTexture camera = (WebCamTexture)image.texture;
         WebCamTexture.SetFrame(new Color32[64 * 64], 64, 64);
         Assert.Null(scan.StartScan());
@@ -74,9 +72,7 @@ public class QRTests
         scan.StopScan();
         Assert.False(camera.isPlaying);
 
-        ScanQRCode none = Open(true);
-        RawImage other = new GameObject("cam").AddComponent<RawImage>();
-        none.OpenScanCamera(64, 64, other);
+        ScanQRCode none = Open(true, out RawImage other);
         Assert.Null(other.texture);
         Assert.Null(none.StartScan());
     }

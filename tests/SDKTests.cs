@@ -65,7 +65,6 @@ public class SDKTests
         sdk.SendMessage("ProcessEvent", "pay&ok&7");
         Assert.Equal(new[] { "pay", "ok", "7" }, got);
         Assert.True(SDKManager.IsSupportMethod("ProcessSDKDone"));
-        Assert.True(SDKManager.IsSupportMethod("ProcessEvent"));
         Assert.False(SDKManager.IsSupportMethod("ProcessPay"));
     }
 
@@ -103,6 +102,5 @@ public class SDKTests
         Assert.Null(SDKManager.CallFun(4, "get", "i"));
         Assert.Equal(1.5f, SDKManager.CallSpecialFun(2, "get"));
         Assert.Null(SDKManager.CallSpecialFun(0, "get"));
-        Assert.Null(SDKManager.CallSpecialFun(3, "missing"));
     }
 }

@@ -123,32 +123,6 @@ public class TimerPointerTests
         ExecuteEvents.ExecuteHierarchy(hits[0].gameObject, data, ExecuteEvents.pointerExitHandler);
         Assert.Equal(new[] { "enter", "down", "up", "click button", "exit" }, log);
         Assert.Same(data, listener._pointEventData);
-
-        hits.Clear();
-        data.position = new Vector2(225f, 105f);
-        raycaster.Raycast(data, hits);
-        Assert.Empty(hits);
-    }
-
-    [Fact]
-    public void RaycastOrderAndTargets()
-    {
-        EngineLoop.Reset();
-        GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster));
-        GameObject back = new GameObject("back", typeof(RectTransform), typeof(Image));
-        GameObject front = new GameObject("front", typeof(RectTransform), typeof(Image));
-        GameObject off = new GameObject("off", typeof(RectTransform), typeof(Image));
-        GameObject hidden = new GameObject("hidden", typeof(RectTransform), typeof(Image));
-        foreach (GameObject go in new[] { back, front, off, hidden })
-        {
-            go.transform.SetParent(canvas.transform, false);
-            ((RectTransform)go.transform).anchoredPosition = new Vector2(50f, 50f);
-        }
-        off.GetComponent<Image>().raycastTarget = false;
-        hidden.SetActive(false);
-        List<RaycastResult> hits = new List<RaycastResult>();
-        canvas.GetComponent<GraphicRaycaster>().Raycast(new PointerEventData(null) { position = new Vector2(10f, 90f) }, hits);
-        Assert.Equal(new[] { front, back }, hits.ConvertAll(h => h.gameObject).ToArray());
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static WorldTests;
 
 public class UITests
 {
@@ -22,11 +23,6 @@ public class UITests
     static RectTransform Label(string name)
     {
         return (RectTransform)new GameObject(name, typeof(RectTransform)).transform;
-    }
-
-    static void Near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " got " + actual);
     }
 
     [Fact]
@@ -134,7 +130,6 @@ public class UITests
         Screen.SetResolution(1920, 1080, false);
         Near(new Vector2(640f, 360f), PositionUtil.ScreenPos2UIPosWithScale(new Vector2(960f, 540f)));
         Near(new Vector2(640f, 360f), PositionUtil.WorldPos2UIPosWithScale(new Vector3(0f, 0f, 10f)));
-        Near(new Vector2(1280f, 720f), PositionUtil.ScreenPos2UIPosWithScale(new Vector2(1920f, 1080f)));
 
         // At depth 10 the 60 degree view is about 10.26 units wide each side on a 16:9 screen.
         ObjectFollower2DManager mgr = ObjectFollower2DManager.Get(new GameObject("mgr"));

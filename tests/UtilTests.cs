@@ -25,7 +25,7 @@ public class UtilTests
     [Fact]
     public void WritesCreateTheFolderOrReturnTheError()
     {
-        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string dir = LuaHelperTests.TempDir();
         string file = Path.Combine(dir, "a", "b.txt");
         Assert.Equal("", IOUtil.WriteAllText(file, "hi"));
         Assert.Equal("hi", IOUtil.ReadAllText(file));

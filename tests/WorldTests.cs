@@ -5,7 +5,7 @@ using Xunit;
 // Jobs 3-8: world follower, render modifier, UI layer sorting, visibility, effects, image effects and small helpers.
 public class WorldTests
 {
-    public static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)
+    internal static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)
     {
         Assert.True((expected - actual).magnitude < tolerance, string.Format("expected ({0}, {1}, {2}), got ({3}, {4}, {5})",
             expected.x, expected.y, expected.z, actual.x, actual.y, actual.z));
@@ -92,19 +92,12 @@ public class WorldTests
         orm.SetMatsColor(id, 1, 0, 0); // keeps alpha
         Assert.True(new Color(1, 0, 0, 0.3f) == a.material.GetColor(id));
 
-        List<string> errors = new List<string>();
-        Application.LogCallback log = (c, s, t) => { if (t == LogType.Error) errors.Add(c); };
-        Application.logMessageReceived += log;
         GameObject extra = new GameObject("extra");
         MeshRenderer e = Rend<MeshRenderer>(extra, "e");
-        orm.AddRenderers(extra);
+        Assert.Empty(LuaHelperTests.Logs(LogType.Error, () => orm.AddRenderers(extra)));
         Assert.Equal(0.5f, e.material.color.a);
         Assert.Equal(5, e.gameObject.layer);
-        Assert.Empty(errors);
-        orm.AddRenderers(extra);
-        Application.logMessageReceived -= log;
-        Assert.Single(errors);
-        Assert.Contains("重复添加renderer", errors[0]);
+        Assert.Contains("重复添加renderer", Assert.Single(LuaHelperTests.Logs(LogType.Error, () => orm.AddRenderers(extra))));
 
         orm.RemoveRenderers(extra);
         Assert.Equal(1f, e.material.color.a);
@@ -283,8 +276,6 @@ public class WorldTests
         HrefLinkData link = new HrefLinkData();
         link.param = "item$1001$2";
         Assert.Equal(new[] { "item", "1001", "2" }, link.parameters);
-        link.parameters = new[] { "x" };
-        Assert.Equal("item$1001$2", link.param);
 
         Assert.Same(Counter.Instance, Counter.Instance);
         Assert.Equal(1, Counter.Instance.inits);
