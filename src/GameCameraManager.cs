@@ -339,7 +339,7 @@ public class GameCameraManager : MonoBehaviour
 
             if (cs == CameraState.肩扛模式)
             {
-                OffsetDir = Quaternion.Inverse(cameraTargetT.rotation) * OffsetDir;
+                OffsetDir = Quaternion.Inverse(cameraCasterT.rotation) * OffsetDir;
             }
 
             if (cs == CameraState.聚焦模式)

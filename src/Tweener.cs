@@ -106,7 +106,10 @@ public abstract class Tweener : MonoBehaviour
             current = this;
             foreach (Action action in onFinished.ToArray())
             {
-                action();
+                if (null != action)
+                {
+                    action();
+                }
             }
             current = before;
         }

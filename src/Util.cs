@@ -20,7 +20,11 @@ public class Util
             {
                 if (null != mat && null != mat.shader)
                 {
-                    mat.shader = Shader.Find(mat.shader.name);
+                    Shader shader = Shader.Find(mat.shader.name);
+                    if (null != shader)
+                    {
+                        mat.shader = shader;
+                    }
                 }
             }
         }
@@ -57,7 +61,18 @@ public class Util
                     smr.rootBone = rootBone;
                 }
             }
-            Object.Destroy(part);
+            if (part.transform.parent == body.transform)
+            {
+                // The renderer sat on the part's root, which now belongs to the body: only the rest of the part goes.
+                for (int c = part.transform.childCount - 1; c >= 0; c--)
+                {
+                    Object.Destroy(part.transform.GetChild(c).gameObject);
+                }
+            }
+            else
+            {
+                Object.Destroy(part);
+            }
         }
         if (isOptimizeGameObjects)
         {

@@ -146,13 +146,21 @@ public class CameraTests
 
         GameObject target = new GameObject("target");
         target.transform.position = new Vector3(10, 0, 0);
-        gcm.SetCaster(new GameObject("caster").transform, true);
+        Transform caster = new GameObject("caster").transform;
+        gcm.SetCaster(caster, true);
         gcm.SetTarget(target.transform, true);
         EngineLoop.Frame();
         gcm.SetParam(StartOffset, 18, 0, 0, 0, 45);
         gcm.SetCameraState(CS.聚焦模式); // offset turned toward the target, from the caster
         Near(new Vector3(-1.4f, 2, 0).normalized * 18, t.position);
         Near((target.transform.position - t.position).normalized, t.forward);
+
+        gcm.SetCameraState(CS.上帝模式);
+        caster.rotation = Quaternion.Euler(0, 60, 0); // caster and target turned differently
+        EngineLoop.Frame();
+        p = t.position;
+        gcm.SetCameraState(CS.肩扛模式, true);
+        Near(p, t.position);
     }
 
     [Fact]

@@ -48,6 +48,7 @@ public class LuaBindingsTests
                 local tj = TweenJump.Begin(go, 1, 3, 4, 2)
                 assert(tj._to.x == 3 and tj._to.z == 4 and tj.duration == 1)
                 tj:SetOnFinished(function() add('landed') end)
+                TweenJump.Begin(body, 1, 1, 1, 1):SetOnFinished(nil)
                 local m = ObjectFollower2DManager.Get(go)
                 m:AddObjectFollower(7, rt, target)
                 m.targetMissCallback = function(uid, isTarget) add('miss ' .. uid .. ' ' .. tostring(isTarget)) end
@@ -70,7 +71,8 @@ public class LuaBindingsTests
         EngineLoop.Frames(40);
         Object.Destroy(target);
         EngineLoop.Frames(2);
-        Assert.Equal(new[] { "click btn (UnityEngine.GameObject)", "drag 2.0", "drop", "visible true", "landed", "miss 7 true" }, Log(L));
+        Assert.Equal(new[] { "click btn (UnityEngine.GameObject)", "drag 2", "drop", "visible true", "landed", "miss 7 true" }, Log(L));
+        Assert.Null(Tweener.current);
         Assert.Same(cam, CustomGraphicRaycaster._camera);
         CustomGraphicRaycaster._camera = null;
         Assert.Equal("img", hits[0].gameObject.name);
@@ -96,6 +98,8 @@ public class LuaBindingsTests
             end
             UIEventListener.Get(go)._interval = 2
             log[#log + 1] = tostring(UIEventListener.Get(go)._interval)
+            UIEventListener.Get(go)._interval = 0.25
+            log[#log + 1] = tostring(UIEventListener.Get(go)._interval)
         end").Call(go);
         Assert.Equal(new[]
         {
@@ -104,7 +108,8 @@ public class LuaBindingsTests
             "bad argument #1 (UnityEngine.GameObject expected, got number)",
             "bad argument #2 (number expected, got string)",
             "field or property nothing does not exist",
-            "2.0",
+            "2",
+            "0.25",
         }, Log(L));
         L.Dispose();
     }

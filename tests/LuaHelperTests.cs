@@ -297,6 +297,10 @@ public class LuaHelperTests
         Shader.Register(found);
         LuaHelper.ResetShader(parent.gameObject);
         Assert.Same(found, mat.shader);
+        Material unknown = new Material(other);
+        shown.sharedMaterial = unknown;
+        LuaHelper.ResetShader(t.gameObject);
+        Assert.Same(other, unknown.shader);
         LuaHelper.SetShader(parent.gameObject, other);
         Material inst = hidden.GetComponent<Renderer>().sharedMaterial;
         Assert.NotSame(mat, inst);
@@ -365,6 +369,13 @@ public class LuaHelperTests
         Assert.Same(role.transform.Find("Hips"), moved.bones[0]);
         Assert.Same(role.transform.Find("Hips"), moved.rootBone);
         Assert.Same(pHips, smr.bones[0]);
+
+        GameObject hat = new GameObject("hat", typeof(SkinnedMeshRenderer)); // the mesh on the part's root
+        new GameObject("HatBone").transform.SetParent(hat.transform);
+        GameObject hatted = LuaHelper.GenerateRole(new[] { body, hat }, false);
+        EngineLoop.Frame();
+        Assert.NotNull(hatted.transform.Find("hat(Clone)").GetComponent<SkinnedMeshRenderer>());
+        Assert.Null(hatted.transform.Find("hat(Clone)/HatBone"));
 
         GameObject optimized = LuaHelper.GenerateRole(new[] { body, part });
         Assert.Null(optimized.transform.Find("Hips"));

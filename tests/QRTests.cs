@@ -68,6 +68,8 @@ public class QRTests
         WebCamTexture camera = (WebCamTexture)image.texture;
         WebCamTexture.SetFrame(new Color32[64 * 64], 64, 64);
         Assert.Null(scan.StartScan());
+        WebCamTexture.SetFrame(new Color32[0], 0, 0); // no frame delivered yet: 16x16 and blank
+        Assert.Null(scan.StartScan());
         Assert.True(camera.isPlaying);
         scan.StopScan();
         Assert.False(camera.isPlaying);

@@ -54,7 +54,12 @@ namespace LuaInterface
 
         public static bool lua_toboolean(IntPtr L, int idx) { return Get(L).ToBoolean(idx); }
 
-        public static void lua_pushnumber(IntPtr L, double n) { Get(L).PushNumber(n); }
+        // tolua's Lua has one number type: a whole number reaches Lua 5.4 as an integer, so it reads as 3001, not 3001.0.
+        public static void lua_pushnumber(IntPtr L, double n)
+        {
+            if (Math.Floor(n) == n && n >= long.MinValue && n < long.MaxValue) Get(L).PushInteger((long)n);
+            else Get(L).PushNumber(n);
+        }
 
         public static void lua_pushinteger(IntPtr L, long n) { Get(L).PushInteger(n); }
 

@@ -220,7 +220,7 @@ end";
 
         public void RegConstant(string name, double d)
         {
-            _lua.PushNumber(d);
+            LuaDLL.lua_pushnumber(_lua.Handle, d);
             RawSetField(name);
         }
 

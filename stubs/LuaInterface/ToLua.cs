@@ -142,7 +142,7 @@ namespace LuaInterface
             }
             else if (o is float || o is double)
             {
-                l.PushNumber(Convert.ToDouble(o));
+                LuaDLL.lua_pushnumber(L, Convert.ToDouble(o));
             }
             else if (o.GetType().IsPrimitive)
             {
@@ -171,7 +171,7 @@ namespace LuaInterface
             l.NewTable();
             for (int i = 0; i < fields.Length; i += 2)
             {
-                l.PushNumber((float)fields[i + 1]);
+                LuaDLL.lua_pushnumber(l.Handle, (float)fields[i + 1]);
                 l.SetField(-2, (string)fields[i]);
             }
         }

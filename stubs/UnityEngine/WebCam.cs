@@ -32,13 +32,14 @@ namespace UnityEngine
 
         public string deviceName { get; private set; }
         public bool isPlaying { get; private set; }
-        // As in Unity, the size is the camera's own (here the frame's), not the requested one.
-        public override int width { get { return _frameWidth; } }
-        public override int height { get { return _frameHeight; } }
+        // As in Unity, the size is the camera's own (here the frame's), not the requested one; before the
+        // first frame (no pixels yet) it is 16x16 and blank.
+        public override int width { get { return _frame.Length > 0 ? _frameWidth : 16; } }
+        public override int height { get { return _frame.Length > 0 ? _frameHeight : 16; } }
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public Color32[] GetPixels32() { return (Color32[])_frame.Clone(); }
+        public Color32[] GetPixels32() { return _frame.Length > 0 ? (Color32[])_frame.Clone() : new Color32[16 * 16]; }
     }
 
     public enum UserAuthorization { WebCam = 1, Microphone = 2 }
