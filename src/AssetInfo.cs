@@ -928,7 +928,7 @@ public class AssetInfo
         {
             return _mainAsset;
         }
-        return _assetMap[name];
+        return _assetMap.ContainsKey(name) ? _assetMap[name] : null;
     }
     public Dictionary<string, UnityEngine.Object> GetAllAsset()
     {

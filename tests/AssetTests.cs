@@ -101,10 +101,10 @@ public class AssetTests
         Assert.Same(all, CSResourceManager.GetAllAssets("role/hero_tex"));
 
         Assert.Equal("Custom/Diffuse", CSResourceManager.GetShader("Custom/Diffuse").name);
-        Material mat = CSResourceManager.GetETCMat("loading_bg", "Custom/Diffuse");
-        Assert.Equal("Custom/Diffuse", mat.shader.name);
+        Material mat = CSResourceManager.GetETCMat("loading_bg", "CustomUI/ImageETC");
+        Assert.Equal("CustomUI/ImageETC", mat.shader.name);
         Assert.Equal("alphatex_loading_bg", mat.GetTexture("_AlphaTex").name);
-        Assert.Same(mat, CSResourceManager.GetETCMat("loading_bg", "Custom/Diffuse"));
+        Assert.Same(mat, CSResourceManager.GetETCMat("loading_bg", "CustomUI/ImageETC"));
 
         List<WWW> got = new List<WWW>();
         CSResourceManager.LoadAsset(Define.streamUrl + "filelist", w => got.Add(w));
@@ -130,7 +130,7 @@ public class AssetTests
         Assert.Equal(1, CSResourceManager.Unload("role/hero"));
         Assert.Equal(0, CSResourceManager.Unload("role/hero"));
         Assert.True(null == hero && null == sprite);
-        Assert.Throws<KeyNotFoundException>(() => CSResourceManager.GetAsset("role/hero_tex", "hero_diffuse"));
+        Assert.Null(CSResourceManager.GetAsset("role/hero_tex", "hero_diffuse"));
         Assert.NotNull(CSResourceManager.GetShader("Custom/Diffuse"));
         Assert.Equal(-1, CSResourceManager.Unload("role/never"));
     }
