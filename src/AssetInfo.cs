@@ -266,7 +266,7 @@ public class AssetInfo
             foreach (var kvp in _assetMap)
             {
                 var sprite = kvp.Value as Sprite;
-                var tex = sprite.texture;
+                var tex = null != sprite ? sprite.texture : null;
                 if (null != tex)
                 {
                     Resources.UnloadAsset(tex);
@@ -302,6 +302,11 @@ public class AssetInfo
             _w3 = null;
         }
 
+        if (null != _assetBundle)
+        {
+            _assetBundle.Unload(false);
+            _assetBundle = null;
+        }
     }
 
     bool IsDirectDependenciesLoaded()

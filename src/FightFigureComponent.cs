@@ -113,8 +113,8 @@ public class FightFigureComponent : MonoBehaviour
             {
                 // The callback runs before Stop, so it can still read this instance's settings.
                 _disposeCallback();
-                Stop();
             }
+            Stop();
             return;
         }
 

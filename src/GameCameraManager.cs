@@ -671,7 +671,7 @@ public class GameCameraManager : MonoBehaviour
 
                     // Angle between the two arms in degrees. Example: arms along +x and +z give
                     // acos(0) = 90.
-                    cat.angle = Mathf.Acos(Vector3.Dot(cat.from.normalized, cat.dir)) / Mathf.PI * 180;
+                    cat.angle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(cat.from.normalized, cat.dir), -1, 1)) / Mathf.PI * 180;
                     break;
             }
 

@@ -121,23 +121,14 @@ public class LuaHelper {
     {
         if (input == null || callback == null)
             return;
-        input.onValueChanged.AddListener(
-            delegate(string str)
-            {
-                callback(str);
-            }
-        );
+        input.onValueChanged.AddListener(callback.Invoke);
     }
 
     public static void RemoveInputOnValueChangedHandler(InputField input, Action<string> callback)
     {
         if (input == null || callback == null)
             return;
-        input.onValueChanged.RemoveListener(
-            delegate(string str) {
-                callback(str);
-            }
-        );
+        input.onValueChanged.RemoveListener(callback.Invoke);
         
     }
 
@@ -145,64 +136,40 @@ public class LuaHelper {
     {
         if (input == null || callback == null)
             return;
-        input.onEndEdit.AddListener(
-            delegate(string str) {
-                callback(str);
-            }
-        );
+        input.onEndEdit.AddListener(callback.Invoke);
     }
 
     public static void RemoveInputOnEditHandler(InputField input, Action<string> callback)
     {
         if (input == null || callback == null)
             return;
-        input.onEndEdit.RemoveListener(
-            delegate(string str) {
-                callback(str);
-            }
-        );
+        input.onEndEdit.RemoveListener(callback.Invoke);
     }
 
     public static void AddInputIIOnValueChangedHandler(InputFieldII input, Action<string> callback)
     {
         if (input == null || callback == null)
             return;
-        input.onValueChange.AddListener(
-            delegate(string str) {
-                callback(str);
-            }
-        );
+        input.onValueChange.AddListener(callback.Invoke);
     }
 
     public static void RemoveInputOnValueChangedHandler(InputFieldII input, Action<string> callback) {
         if (input == null || callback == null)
             return;
-        input.onValueChange.RemoveListener(
-            delegate(string str) {
-                callback(str);
-            }
-        );
+        input.onValueChange.RemoveListener(callback.Invoke);
     }
 
     public static void AddInputIIOnEndEditHandler(InputFieldII input, Action<string> callback)
     {
         if (input == null || callback == null)
             return;
-        input.onEndEdit.AddListener(
-            delegate(string str) {
-                callback(str);
-            }
-        );
+        input.onEndEdit.AddListener(callback.Invoke);
     }
 
     public static void RemoveInputIIOnEditHandler(InputFieldII input, Action<string> callback) {
         if (input == null || callback == null)
             return;
-        input.onEndEdit.RemoveListener(
-            delegate(string str) {
-                callback(str);
-            }
-        );
+        input.onEndEdit.RemoveListener(callback.Invoke);
     }
 
     public static void DeleteDirectory(string path, bool recursive)
@@ -437,7 +404,7 @@ public class LuaHelper {
                 // short probe point is used instead.
                 OffsetPos = startpos + tDir * Vector3.Dot(tDir, dir);
                 node = recastGraph.PointOnNavmesh(OffsetPos, _nNConstraintNone);
-                if (node == null || !CheckNodeFlag(node.Flags))
+                if (node != null && !CheckNodeFlag(node.Flags))
                     OffsetPos = pp;
                 return true;
             }

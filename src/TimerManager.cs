@@ -154,6 +154,8 @@ public class TimerManager : Singleton<TimerManager>
         }
         foreach (var kvpair in _tmpTimerMap)
         {
+            // A timer unregistered by an earlier callback in this frame is skipped.
+            if (!_timerMap.ContainsKey(kvpair.Key)) continue;
             TimerInfo timerInfo = kvpair.Value;
             if (!timerInfo._ignoreTimeScale)
             {

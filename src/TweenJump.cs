@@ -84,8 +84,10 @@ public class TweenJump : Tweener
         if (null != _target)
         {
             // A moving target is followed on x and z every frame. Its height is ignored.
-            _to.x = _target.position.x;
-            _to.z = _target.position.z;
+            // Without _worldSpace, value is a local position, so the target is taken into the parent's space.
+            Vector3 targetPos = _worldSpace || null == cachedTransform.parent ? _target.position : cachedTransform.parent.InverseTransformPoint(_target.position);
+            _to.x = targetPos.x;
+            _to.z = targetPos.z;
         }
         Vector3 pos;
         pos = new Vector3();

@@ -85,9 +85,8 @@ public class UIEventListener : MonoBehaviour, IPointerClickHandler, IPointerDown
                 _doubleClickTimerId = 0;
                 if (null != _current)
                 {
-                    // Another listener still pending is resolved as a plain click before this one
-                    // takes over.
-                    _current.HandleClick();
+                    // Another listener still pending already reported its click when it became
+                    // pending, so this one just takes over.
                     _current = null;
                 }
                 _current = this;

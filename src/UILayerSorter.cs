@@ -33,6 +33,7 @@ public class CanvasSortInfo
         if(transform == null)
         {
             Debug.LogError(name);
+            return;
         }
         // Windows are spaced 10 apart by sibling index. Example: index 3 with base 100 gives 130.
         order = transform.GetSiblingIndex() * 10 + baseOrder;

@@ -134,11 +134,17 @@ public class VisibleChecker : MonoBehaviour
     }
 
     /// <summary>
-    /// Unity sends these messages only to objects that have a Renderer. _isVisible changes here
-    /// only while a callback is set.
+    /// Unity sends these messages only to objects that have a Renderer. Outside a group, _isVisible
+    /// changes here only while a callback is set.
     /// </summary>
     private void OnBecameVisible()
     {
+        // A group checker on an object with its own renderer counts that renderer with the others.
+        if (null != _renderers)
+        {
+            OnChildVisibleChanged(true);
+            return;
+        }
         if (_onVisibleCallback != null)
         {
             _isVisible = true;
@@ -151,6 +157,11 @@ public class VisibleChecker : MonoBehaviour
 
     private void OnBecameInvisible()
     {
+        if (null != _renderers)
+        {
+            OnChildVisibleChanged(false);
+            return;
+        }
         if (_onVisibleCallback != null)
         {
             _isVisible = false;

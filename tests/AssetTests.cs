@@ -133,6 +133,20 @@ public class AssetTests
         Assert.Null(CSResourceManager.GetAsset("role/hero_tex", "hero_diffuse"));
         Assert.NotNull(CSResourceManager.GetShader("Custom/Diffuse"));
         Assert.Equal(-1, CSResourceManager.Unload("role/never"));
+
+        // A sprite bundle keeps its AssetBundle; its last unload frees it, so it loads again.
+        File.Copy(SamplePackage.Bundles + "ui/common.ab", SamplePackage.Bundles + "ui/icons.ab");
+        using (ZipArchive zip = ZipFile.Open(SamplePackage.Bundles + "ui/icons.ab", ZipArchiveMode.Update))
+        using (StreamWriter w = new StreamWriter(zip.CreateEntry("names.txt").Open())) w.Write("icons");
+        for (int i = 0; i < 2; i++)
+        {
+            Object icon = null;
+            CSResourceManager.Load("ui/icons", o => icon = o, "loading_bg");
+            EngineLoop.Frames(2);
+            Assert.Equal("loading_bg", icon.name);
+            Assert.Equal(0, CSResourceManager.Unload("ui/icons"));
+            Assert.True(null == icon);
+        }
     }
 
     [Fact]

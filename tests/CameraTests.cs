@@ -96,6 +96,11 @@ public class CameraTests
         Assert.True(Quaternion.Euler(20, 30, 0) == t.rotation);
         Assert.Equal(CS.默认, gcm.State);
         Assert.Equal(7, calls);
+
+        gcm.Translate(new Vector3(1, 1, 4), 0);
+        gcm.GlobalRotateByVector3(new Vector3(2, 2, 8), Vector3.zero, 1); // arms in line: their dot product rounds past 1
+        EngineLoop.Frames(2, 0.25f);
+        Near(new Vector3(1.5f, 1.5f, 6), t.position);
     }
 
     [Fact]

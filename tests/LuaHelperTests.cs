@@ -99,15 +99,25 @@ public class LuaHelperTests
 
         InputField input = new GameObject("in").AddComponent<InputField>();
         InputFieldII input2 = new GameObject("in2").AddComponent<InputFieldII>();
-        LuaHelper.AddInputOnValueChangedHandler(input, s => got.Add("v:" + s));
-        LuaHelper.AddInputOnEndEditHandler(input, s => got.Add("e:" + s));
-        LuaHelper.AddInputIIOnValueChangedHandler(input2, s => got.Add("v2:" + s));
-        LuaHelper.AddInputIIOnEndEditHandler(input2, s => got.Add("e2:" + s));
+        Action<string> v = s => got.Add("v:" + s), e = s => got.Add("e:" + s), v2 = s => got.Add("v2:" + s), e2 = s => got.Add("e2:" + s);
+        LuaHelper.AddInputOnValueChangedHandler(input, v);
+        LuaHelper.AddInputOnEndEditHandler(input, e);
+        LuaHelper.AddInputIIOnValueChangedHandler(input2, v2);
+        LuaHelper.AddInputIIOnEndEditHandler(input2, e2);
         input.text = "hi";
         input.onEndEdit.Invoke("hi");
         input2.text = "yo";
         input2.onEndEdit.Invoke("yo");
         Assert.Equal(new[] { "v:hi", "e:hi", "v2:yo", "e2:yo" }, got.GetRange(1, 4));
+        LuaHelper.RemoveInputOnValueChangedHandler(input, v);
+        LuaHelper.RemoveInputOnEditHandler(input, e);
+        LuaHelper.RemoveInputOnValueChangedHandler(input2, v2);
+        LuaHelper.RemoveInputIIOnEditHandler(input2, e2);
+        input.text = "again";
+        input.onEndEdit.Invoke("again");
+        input2.text = "again";
+        input2.onEndEdit.Invoke("again");
+        Assert.Equal(5, got.Count);
 
         Dropdown dd = new GameObject("dd").AddComponent<Dropdown>();
         LuaHelper.AddDropdownOptions(dd, new[] { "a", "b" });

@@ -79,6 +79,13 @@ public class TimerPointerTests
         Assert.False(TimerManager.HasTimer(self) || TimerManager.HasTimer(other));
         Tick(40);
         Assert.Equal(new[] { "self", "added" }, log);
+
+        log.Clear();
+        int first = 0, second = 0; // due in the same frame, each unregisters the other
+        first = TimerManager.Regist(0.05f, id => { log.Add("first"); TimerManager.UnRegist(second); });
+        second = TimerManager.Regist(0.05f, id => { log.Add("second"); TimerManager.UnRegist(first); });
+        Tick(4);
+        Assert.Single(log);
     }
 
     [Fact]
@@ -143,6 +150,15 @@ public class TimerPointerTests
         Tick(8);
         Send(listener.gameObject, ExecuteEvents.pointerClickHandler);
         Assert.Equal(new[] { "click", "double", "click", "click" }, log);
+
+        UIEventListener other = UIEventListener.Get(new GameObject("other"));
+        other._onClick = g => log.Add("other");
+        other._onDoubleClick = g => log.Add("other double");
+        log.Clear();
+        Tick(8);
+        Send(listener.gameObject, ExecuteEvents.pointerClickHandler);
+        Send(other.gameObject, ExecuteEvents.pointerClickHandler);
+        Assert.Equal(new[] { "click", "other" }, log);
     }
 
     [Fact]

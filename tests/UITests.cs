@@ -213,7 +213,7 @@ public class UITests
         EngineLoop.Frames(15);
         target.position = new Vector3(8f, 5f, 10f);
         EngineLoop.Frame();
-        Assert.Equal(8f * 16f / 30f, go.transform.localPosition.x, 3);
+        Assert.Equal((8f - 100f) * 16f / 30f, go.transform.localPosition.x, 3); // toward the target's x in the parent's space
         tj.ChangeTarget2Pos(-30f, 0f);
         EngineLoop.Frames(14);
         Near(new Vector3(-30f, 0f, 0f), go.transform.localPosition);

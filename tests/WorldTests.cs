@@ -175,6 +175,16 @@ public class WorldTests
         GameObject seenGroup = new GameObject("seen");
         Rend<MeshRenderer>(seenGroup, "x").isVisible = true;
         Assert.True(VisibleChecker.Get(seenGroup, 1)._isVisible);
+
+        GameObject own = new GameObject("own", typeof(MeshRenderer)); // the group's object has a renderer too
+        MeshRenderer inner = Rend<MeshRenderer>(own, "inner");
+        VisibleChecker og = VisibleChecker.Get(own, 1);
+        List<bool> ownSeen = new List<bool>();
+        og._onVisibleCallback = ownSeen.Add;
+        own.GetComponent<MeshRenderer>().isVisible = true;
+        inner.isVisible = true;
+        own.GetComponent<MeshRenderer>().isVisible = false; // inner still seen
+        Assert.Equal(new[] { true }, ownSeen);
     }
 
     [Fact]

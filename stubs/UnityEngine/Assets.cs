@@ -179,11 +179,14 @@ namespace UnityEngine
     // Reads the whole file when made; any URL but file:// and jar:file:// ends in an error.
     public class WWW : CustomYieldInstruction, IDisposable
     {
+        // As in Unity, a bundle file still loaded (not unloaded) can't be loaded again.
+        static readonly Dictionary<string, AssetBundle> _loaded = new Dictionary<string, AssetBundle>();
         AssetBundle _assetBundle;
+        readonly string _file;
 
         public WWW(string url)
         {
-            string file = Application.FilePath(url);
+            string file = _file = Application.FilePath(url);
             if (!url.StartsWith("file://") && !url.StartsWith("jar:file://"))
             {
                 error = "Unsupported URL: " + url;
@@ -206,11 +209,18 @@ namespace UnityEngine
         {
             get
             {
-                if (null == _assetBundle && null != bytes) _assetBundle = AssetBundle.LoadFromMemory(bytes);
+                AssetBundle loaded;
+                if (null == _assetBundle && null != bytes && _loaded.TryGetValue(_file, out loaded) && loaded)
+                {
+                    Debug.LogError("The AssetBundle '" + _file + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+                    return null;
+                }
+                if (null == _assetBundle && null != bytes) _assetBundle = _loaded[_file] = AssetBundle.LoadFromMemory(bytes);
                 return _assetBundle;
             }
         }
         public void Dispose() { }
+        internal static void Reset() { _loaded.Clear(); }
     }
 
     public static class Resources

@@ -584,6 +584,7 @@ namespace UnityEngine
             Time.Reset();
             Screen.SetResolution(1280, 720, false);
             Input.Reset();
+            WWW.Reset();
         }
 
         // Destroys every object that was not kept with DontDestroyOnLoad, as loading a scene does.
