@@ -209,13 +209,16 @@ namespace UnityEngine
         {
             get
             {
-                AssetBundle loaded;
-                if (null == _assetBundle && null != bytes && _loaded.TryGetValue(_file, out loaded) && loaded)
+                if (null == _assetBundle && null != bytes)
                 {
-                    Debug.LogError("The AssetBundle '" + _file + "' can't be loaded because another AssetBundle with the same files is already loaded.");
-                    return null;
+                    AssetBundle loaded;
+                    if (_loaded.TryGetValue(_file, out loaded) && loaded)
+                    {
+                        Debug.LogError("The AssetBundle '" + _file + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+                        return null;
+                    }
+                    _assetBundle = _loaded[_file] = AssetBundle.LoadFromMemory(bytes);
                 }
-                if (null == _assetBundle && null != bytes) _assetBundle = _loaded[_file] = AssetBundle.LoadFromMemory(bytes);
                 return _assetBundle;
             }
         }
