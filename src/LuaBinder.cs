@@ -19,7 +19,7 @@ public static class LuaBinder
         UIDrogEventListenerWrap.Register(L);
         UIEventListenerWrap.Register(L);
         VisibleCheckerWrap.Register(L);
-        // Network and protobuf bindings (the network issue).
+        // Network and protobuf bindings.
         L.BeginModule("Network");
         Network_ConnectorWrap.Register(L);
         Network_SendStreamWrap.Register(L);

@@ -3,7 +3,7 @@ using Xunit;
 using static WorldTests;
 using CS = GameCameraManager.CameraState;
 
-// Jobs 1 and 2: the game camera (GameCameraManager, CameraTarget) and the map-editor camera, run by the stand-in's frames.
+// The game camera (GameCameraManager, CameraTarget) and the map-editor camera, run by the stand-in's frames.
 public class CameraTests
 {
     static readonly Vector3 StartOffset = new Vector3(0, 2, -1.4f);

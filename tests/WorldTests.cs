@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3-8: world follower, render modifier, UI layer sorting, visibility, effects, image effects and small helpers.
+// World follower, render modifier, UI layer sorting, visibility, effects, image effects and small helpers.
 public class WorldTests
 {
     internal static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)
