@@ -90,12 +90,12 @@ public class LuaHelper {
         if (null == go || null == callback) {
             return;
         }
-        ScrollRect scrollVew = go.GetComponent<ScrollRect>();
-        if (null == scrollVew) {
+        ScrollRect scrollView = go.GetComponent<ScrollRect>();
+        if (null == scrollView) {
             Debug.LogError("未找到ScrollRect   " + go.name);
             return;
         }
-        scrollVew.onValueChanged.AddListener(
+        scrollView.onValueChanged.AddListener(
             delegate(Vector2 normalpos)
             {
                 callback(go, normalpos);
@@ -109,12 +109,12 @@ public class LuaHelper {
             return;
         }
 
-        ScrollRect scrollVew = go.GetComponent<ScrollRect>();
-        if (null == scrollVew) {
+        ScrollRect scrollView = go.GetComponent<ScrollRect>();
+        if (null == scrollView) {
             Debug.LogError("未找到ScrollRect   " + go.name);
             return;
         }
-        scrollVew.onValueChanged.RemoveAllListeners();
+        scrollView.onValueChanged.RemoveAllListeners();
     }
 
     public static void AddInputOnValueChangedHandler(InputField input, Action<string> callback)
@@ -194,17 +194,17 @@ public class LuaHelper {
         string[] lineStrs = s.Split('\n');
         for (int lineIdx = 0; lineIdx < lineStrs.Length; lineIdx++)
         {
-            string[] splitArr1 = lineStrs[lineIdx].Split('|');
-            for (int i = 0; i < splitArr1.Length; ++i)
+            string[] fields = lineStrs[lineIdx].Split('|');
+            for (int i = 0; i < fields.Length; ++i)
             {
                 // Each part of the path is a child index walked from go, so "0>2" means child 2 of
                 // child 0; the renderer is taken only at the last index.
-                string[] nameStr = splitArr1[0].Split('>');
+                string[] childPath = fields[0].Split('>');
                 Renderer r = null;
                 Transform objTrans = transform;
-                for (int k = 0; k < nameStr.Length; ++k)
+                for (int k = 0; k < childPath.Length; ++k)
                 {
-                    int childIdx = StringUtil.Str2Int(nameStr[k]);
+                    int childIdx = StringUtil.Str2Int(childPath[k]);
                     // An index past the child count means the scene and the data disagree, so
                     // validData is cleared and both outer loops stop.
                     if (childIdx >= objTrans.childCount)
@@ -214,7 +214,7 @@ public class LuaHelper {
                         break;
                     }
                     objTrans = objTrans.GetChild(childIdx);
-                    if(k == nameStr.Length - 1)
+                    if(k == childPath.Length - 1)
                     {
                         r = objTrans.GetComponent<Renderer>();
                     }
@@ -225,17 +225,17 @@ public class LuaHelper {
                 {
                     break;
                 }
-                int lightmapIdx = StringUtil.Str2Int(splitArr1[1]);
+                int lightmapIdx = StringUtil.Str2Int(fields[1]);
                 // The scale-offset field needs at least four comma-separated values, or indexing
                 // past the third throws.
-                string[] arrStr = splitArr1[2].Split(',');
+                string[] scaleOffsetStrs = fields[2].Split(',');
                 Vector4 lightmapScale = Vector4.zero;
-                for (int j = 0; j < arrStr.Length; ++j)
+                for (int j = 0; j < scaleOffsetStrs.Length; ++j)
                 {
-                    lightmapScale.x = StringUtil.Str2Float(arrStr[0]);
-                    lightmapScale.y = StringUtil.Str2Float(arrStr[1]);
-                    lightmapScale.z = StringUtil.Str2Float(arrStr[2]);
-                    lightmapScale.w = StringUtil.Str2Float(arrStr[3]);
+                    lightmapScale.x = StringUtil.Str2Float(scaleOffsetStrs[0]);
+                    lightmapScale.y = StringUtil.Str2Float(scaleOffsetStrs[1]);
+                    lightmapScale.z = StringUtil.Str2Float(scaleOffsetStrs[2]);
+                    lightmapScale.w = StringUtil.Str2Float(scaleOffsetStrs[3]);
                 }
                 r.lightmapIndex = lightmapIdx;
                 r.lightmapScaleOffset = lightmapScale;
@@ -358,25 +358,25 @@ public class LuaHelper {
         }
 
         Vector3 dir = pos - startpos;
-        float dirfloat = Quaternion.LookRotation(dir.normalized).eulerAngles.y;
+        float dirYaw = Quaternion.LookRotation(dir.normalized).eulerAngles.y;
 
-        Vector3 vv1 = new Vector3();
-        Quaternion qq1 = new Quaternion();
+        Vector3 probePos = new Vector3();
+        Quaternion probeRot = new Quaternion();
         // Side probes are only 0.02 units from the start, so they test the immediate neighbourhood
         // rather than the target distance.
-        Vector3 centerpos = new Vector3(0, 0, 0.02f);
+        Vector3 probeOffset = new Vector3(0, 0, 0.02f);
         // Probes at nearly 90 degrees to the right first; the left is tested only when the right
         // is blocked, and if both are blocked there is no offset.
-        qq1.eulerAngles = new Vector3(0f, dirfloat + 89f, 0f);
-        vv1 = qq1 * centerpos + startpos;
-        node = recastGraph.PointOnNavmesh(vv1, _nNConstraintNone);
+        probeRot.eulerAngles = new Vector3(0f, dirYaw + 89f, 0f);
+        probePos = probeRot * probeOffset + startpos;
+        node = recastGraph.PointOnNavmesh(probePos, _nNConstraintNone);
         bool brightCanmove = node == null || CheckNodeFlag(node.Flags);
         bool bleftCanmove = !brightCanmove;
         if (!brightCanmove)
         {
-            qq1.eulerAngles = new Vector3(0f, dirfloat - 89f, 0f);
-            vv1 = qq1 * centerpos + startpos;
-            node = recastGraph.PointOnNavmesh(vv1, _nNConstraintNone);
+            probeRot.eulerAngles = new Vector3(0f, dirYaw - 89f, 0f);
+            probePos = probeRot * probeOffset + startpos;
+            node = recastGraph.PointOnNavmesh(probePos, _nNConstraintNone);
             bleftCanmove = node == null || CheckNodeFlag(node.Flags);
         }
 
@@ -387,25 +387,25 @@ public class LuaHelper {
         for (float f = 2.0f; f < 90.0f; f += 2f)
         {
             if(brightCanmove)
-                qq1.eulerAngles = new Vector3(0f, dirfloat + f, 0f);
+                probeRot.eulerAngles = new Vector3(0f, dirYaw + f, 0f);
             else
             {
-                qq1.eulerAngles = new Vector3(0f, dirfloat - f, 0f);
+                probeRot.eulerAngles = new Vector3(0f, dirYaw - f, 0f);
             }
-            Vector3 pp = qq1 * centerpos + startpos;
-            node = recastGraph.PointOnNavmesh(pp, _nNConstraintNone);
-            OffsetPos = pp;
+            Vector3 candidatePos = probeRot * probeOffset + startpos;
+            node = recastGraph.PointOnNavmesh(candidatePos, _nNConstraintNone);
+            OffsetPos = candidatePos;
             if (node == null || CheckNodeFlag(node.Flags))
             {
                 //投射修正
-                Vector3 tDir = (pp - startpos).normalized;
+                Vector3 tDir = (candidatePos - startpos).normalized;
                 // Projects the full move onto the walkable direction, so the jump keeps the part
                 // of its distance along that direction; if the projected point is blocked, the
                 // short probe point is used instead.
                 OffsetPos = startpos + tDir * Vector3.Dot(tDir, dir);
                 node = recastGraph.PointOnNavmesh(OffsetPos, _nNConstraintNone);
                 if (node != null && !CheckNodeFlag(node.Flags))
-                    OffsetPos = pp;
+                    OffsetPos = candidatePos;
                 return true;
             }
         }
@@ -507,14 +507,14 @@ public class LuaHelper {
     public static void DrawCircle(float x, float y, float z, float r, float red, float green, float blue)
     {
         _posList.Clear();
-        Quaternion qq1 = new Quaternion();
+        Quaternion rotation = new Quaternion();
         Vector3 center = new Vector3(x, y, z);
         Vector3 v0 = new Vector3(0.0f, 0.0f, r);
         // Steps of 10 degrees from 0 to 360 inclusive give 37 points, the last equal to the first.
         for (float angle = 0.0f; angle <= 360.0f; angle = angle + 10.0f)
         {
-            qq1.eulerAngles = new Vector3(0f, angle, 0f);
-            _posList.Add(qq1 * v0 + center);
+            rotation.eulerAngles = new Vector3(0f, angle, 0f);
+            _posList.Add(rotation * v0 + center);
         }
         DrawPoints(_posList, red, green, blue);
     }
@@ -543,8 +543,8 @@ public class LuaHelper {
             {
                 curangle = angle;
             }
-            Vector3 tmpEpos = Quaternion.Euler(new Vector3(0, curangle, 0)) * dir;
-            _posList.Add(center + tmpEpos);
+            Vector3 arcOffset = Quaternion.Euler(new Vector3(0, curangle, 0)) * dir;
+            _posList.Add(center + arcOffset);
             if (curangle == angle)
             {
                 break;
@@ -555,7 +555,7 @@ public class LuaHelper {
     //连接各个点（清除缓存点列表）
     public static void DrawPoints(List<Vector3> posList, float r = 1f, float g = 0f, float b = 0f)
     {
-        DrawPoints(posList, 0.5f, new Color(r, g, b));
+        DrawPoints(posList, DURATION, new Color(r, g, b));
     }
     /// <summary>
     /// Draws a closed loop by joining the last point back to the first, for the given duration.
@@ -736,8 +736,8 @@ public class LuaHelper {
             Byte[] subChunk1 = BitConverter.GetBytes(16);
             filestream.Write(subChunk1, 0, 4);
             // AudioFormat 音频格式，1为PCM  
-            UInt16 two = 1;
-            Byte[] audioFormat = BitConverter.GetBytes(two);
+            UInt16 pcmFormat = 1;
+            Byte[] audioFormat = BitConverter.GetBytes(pcmFormat);
             filestream.Write(audioFormat, 0, 2);
             // NumChannels  
             Byte[] numChannels = BitConverter.GetBytes(channels);
