@@ -38,8 +38,7 @@ public class ScanQRCode
             if (devices.Length > 0)
             {
                 // The first listed device is used; which camera that is depends on the platform.
-                var m_CameraDeviceName = devices[0].name;
-                _webCameraTexture = new WebCamTexture(m_CameraDeviceName, w, h);
+                _webCameraTexture = new WebCamTexture(devices[0].name, w, h);
                 cameraTex.texture = _webCameraTexture;
                 _webCameraTexture.Play();
 

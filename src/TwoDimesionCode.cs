@@ -15,17 +15,15 @@ public class TwoDimesionCode
         // The texture keeps the requested size, and Encode writes exactly width times height
         // pixels into it.
         Texture2D encoded = new Texture2D(width, height);
-        string text = content;
         // With null content the sprite is still built from the blank, uninitialised texture.
-        if (text != null)
+        if (content != null)
         {
-            var color32 = Encode(text, encoded.width, encoded.height);
+            var color32 = Encode(content, encoded.width, encoded.height);
             encoded.SetPixels32(color32);
             encoded.Apply();
         }
 
-        Sprite curdimesionsprite = encoded == null ? null : Sprite.Create(encoded, new Rect(0f, 0f, encoded.width, encoded.height), new Vector2(0.5f, 0.5f));
-        return curdimesionsprite;
+        return encoded == null ? null : Sprite.Create(encoded, new Rect(0f, 0f, encoded.width, encoded.height), new Vector2(0.5f, 0.5f));
     }
 
     private static Color32[] Encode(string textForEncoding, int width, int height)
