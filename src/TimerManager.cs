@@ -92,8 +92,7 @@ public class TimerManager : Singleton<TimerManager>
 	/// </summary>
 	public static int Regist(float time, Action<int> callback, int circleTimes = 1)
     {
-        int id = Regist(time, callback, false, circleTimes);
-        return id;
+        return Regist(time, callback, false, circleTimes);
     }
 
     /// <summary>
@@ -171,11 +170,11 @@ public class TimerManager : Singleton<TimerManager>
             if (timerInfo._time <= 0)
             {
                 timerInfo._circleTimes -= 1;
-                int step = kvpair.Key;
+                int timerId = kvpair.Key;
                 if (timerInfo._callback != null)
                 {
                     // The callback receives the timer id.
-                    timerInfo._callback(step);
+                    timerInfo._callback(timerId);
                 }
                 //回调后，可能这个TimerInfo被Unregist了
                 if(timerInfo._circleTimes <= 0){
@@ -225,13 +224,13 @@ public class TimerManager : Singleton<TimerManager>
 	public static void StartCalcTime(CalcTimeType type) {
 	    // The key is the enum's underlying value.
 	    int hash = type.GetHashCode();
-        CalcTimeInfo runTime = null;
-        if (!_m_calcTimeDic.TryGetValue(hash, out runTime)) {
-            runTime = new CalcTimeInfo();
-            _m_calcTimeDic.Add(hash, runTime);
-            runTime.start = Time.realtimeSinceStartup;
+        CalcTimeInfo info = null;
+        if (!_m_calcTimeDic.TryGetValue(hash, out info)) {
+            info = new CalcTimeInfo();
+            _m_calcTimeDic.Add(hash, info);
+            info.start = Time.realtimeSinceStartup;
         }
-		runTime.isStop = false;
+		info.isStop = false;
 	}
 	
 	/// <summary>
@@ -239,14 +238,14 @@ public class TimerManager : Singleton<TimerManager>
 	/// </summary>
 	public static float StopCalcTime(CalcTimeType type) {
         int hash = type.GetHashCode();
-        CalcTimeInfo runTime = null;
+        CalcTimeInfo info = null;
         if (!_m_calcTimeDic.ContainsKey(hash)) {
             return -1;
         }
-        runTime = _m_calcTimeDic[hash];
-        runTime.stop = Time.realtimeSinceStartup;
-		runTime.isStop = true;
-        return runTime.runTime;
+        info = _m_calcTimeDic[hash];
+        info.stop = Time.realtimeSinceStartup;
+		info.isStop = true;
+        return info.runTime;
 	}
 	
     public static void ClearCalcTime(CalcTimeType type) {

@@ -39,13 +39,13 @@ public class UIEventListener : MonoBehaviour, IPointerClickHandler, IPointerDown
         Image[] graphics = gameObject.GetComponentsInChildren<Image>(true);
         foreach (Image graphic in graphics)
         {
-            ((Graphic)graphic).raycastTarget = true;
+            graphic.raycastTarget = true;
         }
 
         Text[] texts = gameObject.GetComponentsInChildren<Text>(true);
         foreach (Text text in texts)
         {
-            ((Graphic)text).raycastTarget = true;
+            text.raycastTarget = true;
         }
     }
 

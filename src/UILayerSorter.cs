@@ -112,14 +112,14 @@ public class UILayerSorter : MonoBehaviour
             return null;
         }
 
-        Transform cts = _tr.FindChild(wndName);
-        if (cts == null)
+        Transform wndTr = _tr.FindChild(wndName);
+        if (wndTr == null)
         {
             return null;
         }
 
         // The named child must carry a Canvas, because CanvasSortInfo dereferences it at once.
-        Canvas canvas = cts.GetComponent<Canvas>();
+        Canvas canvas = wndTr.GetComponent<Canvas>();
         CanvasSortInfo info = new CanvasSortInfo(canvas);
         _canvasMap[wndName] = info;
         return info;
