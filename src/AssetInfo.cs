@@ -194,6 +194,9 @@ public class AssetInfo
     }
     static void TryLoad()
     {
+        // The ordering matters here: this first check lets failed retries start even when the
+        // pool is exactly full, so up to MAX_LOADING_NUM plus the failed count can run; only the
+        // second check stops new waiting loads.
         if (LOADING_NUM > MAX_LOADING_NUM)
         {
             return;
@@ -253,9 +256,6 @@ public class AssetInfo
         }
         if (null != _callbackAllList)
         {
-            // The ordering matters here: the throttle check at 189 lets failed retries start even
-            // when the pool is exactly full, so up to MAX_LOADING_NUM plus the failed count can
-            // run; only the check at 202 stops new waiting loads.
             _callbackAllList.Clear();
         }
         // 调用DestroyImmediate等于GameObject是主Asset
@@ -525,7 +525,6 @@ public class AssetInfo
             // 此平台不是ETC1格式
             return;
         }
-        var name = tex.name;
         // The key drops the first nine characters of the alpha texture name, so it matches the
         // name of the main texture passed to GetETCMat.
         var key = tex.name.Substring(9);
@@ -612,18 +611,18 @@ public class AssetInfo
         else if (AssetInfoState.loading == _state)
         {
             var total = Progress();
-            int num = 1;
+            int count = 1;
             if (null != _allDependencieList)
             {
                 for (int i = 0; i < _allDependencieList.Count; i++)
                 {
                     total += _allDependencieList[i].Progress();
-                    num++;
+                    count++;
                 }
             }
             // This is an unweighted mean over the bundle and its dependencies; for example 1, 0.5
             // and 0 give 0.5.
-            return total / num;
+            return total / count;
         }
         return 0;
     }
@@ -732,16 +731,16 @@ public class AssetInfo
         }
         else
         {
-            bool b = false;
+            bool found = false;
             for (int i = 0; i < _allDependencieList.Count; i++)
             {
                 if (true == _allDependencieList[i].HasAsset(instanceID))
                 {
-                    b = true;
+                    found = true;
                     break;
                 }
             }
-            return b;
+            return found;
         }
     }
 

@@ -50,9 +50,9 @@ public class CSResourceManager
         AssetBundle ab = null;
 
         // 加载热更新filelist
-        var url = Define.persistentPath + "filelist";
-        if (IOUtil.IsFileExists(url)) {
-            ab = LoadAssetBundleSync(url);
+        var hotFilelistPath = Define.persistentPath + "filelist";
+        if (IOUtil.IsFileExists(hotFilelistPath)) {
+            ab = LoadAssetBundleSync(hotFilelistPath);
             // Each metadata bundle is read as holding one TextAsset at index 0.
             TextAsset textAssetHot = ab.LoadAllAssets()[0] as TextAsset;
             _hotresFilelistMap = ParseText2FilelistMap(textAssetHot.text);
@@ -124,8 +124,7 @@ public class CSResourceManager
     }
 
     public static AssetBundle LoadAssetBundleSync(string path){
-        var ab = AssetBundle.LoadFromFile(path);
-        return ab;
+        return AssetBundle.LoadFromFile(path);
     }
     
     /// <summary>

@@ -126,20 +126,20 @@ public class CustomLuaClient : LuaClient
             for (int i = 0; i < _luaScriptList.Count; i++)
             {
                 string name = _luaScriptList[i];
-                string abName = persistentPath + name;
+                string abPath = persistentPath + name;
 
                 // Downloaded bundles take precedence over the ones shipped in the package.
                 if (!System.IO.File.Exists(persistentPath + name))
                 {
-                    abName = Define.streamAbFilePath + name;
+                    abPath = Define.streamAbFilePath + name;
                 }
 
-                AssetBundle bundle = AssetBundle.LoadFromFile(abName);
+                AssetBundle bundle = AssetBundle.LoadFromFile(abPath);
                 LuaFileUtils.Instance.AddSearchBundle(bundle);
                 // Unload(true) runs right after AddSearchBundle, so the search bundle must keep
                 // whatever it needs before this point.
                 bundle.Unload(true);
-                Debugger.Log(abName + "加载完毕");
+                Debugger.Log(abPath + "加载完毕");
             }
         }
 

@@ -22,7 +22,7 @@ namespace UnityEngine.UI
 
         public static bool SetStruct<T>(ref T currentValue, T newValue) where T : struct
         {
-            if (currentValue.Equals((object)newValue))
+            if (currentValue.Equals(newValue))
                 return false;
 
             currentValue = newValue;
@@ -33,7 +33,7 @@ namespace UnityEngine.UI
         {
             // Two nulls count as equal; a null current value with a non-null new value always
             // counts as a change.
-            if (((object)currentValue == null && (object)newValue == null) || ((object)currentValue != null && currentValue.Equals((object)newValue)))
+            if ((currentValue == null && newValue == null) || (currentValue != null && currentValue.Equals(newValue)))
                 return false;
 
             currentValue = newValue;
