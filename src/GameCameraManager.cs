@@ -797,31 +797,29 @@ public class GameCameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns the pending ShakeAction into running shake values once its delay runs out. frequency
-    /// here is the period in seconds: 15 gives about 0.067.
+    /// Turns the pending ShakeAction into running shake values once its delay runs out. The period
+    /// is 1/frequency seconds: 15 gives about 0.067.
     /// </summary>
     private void delayShake()
     {
-        float frequency = 1 / sa.frequency;
+        float period = 1 / sa.frequency;
 
         // A negative angle picks a random direction around the up axis and random per-axis phases.
         // Any angle of 0 or more gives a fixed direction, with all axes in phase.
         if (sa.angle < 0)
         {
             sa.angle = UnityEngine.Random.Range(0, 360);
-            Vector3 shakeDirection = Quaternion.AngleAxis(sa.angle, Vector3.up) * sa.amount;
-            _shakeAmount = shakeDirection;
-            _phaseX = UnityEngine.Random.Range(0f, frequency);
-            _phaseY = UnityEngine.Random.Range(0f, frequency);
-            _phaseZ = UnityEngine.Random.Range(0f, frequency);
+            _shakeAmount = Quaternion.AngleAxis(sa.angle, Vector3.up) * sa.amount;
+            _phaseX = UnityEngine.Random.Range(0f, period);
+            _phaseY = UnityEngine.Random.Range(0f, period);
+            _phaseZ = UnityEngine.Random.Range(0f, period);
         }
         else
         {
-            Vector3 shakeDirection = Quaternion.AngleAxis(sa.angle, Vector3.up) * sa.amount;
-            _shakeAmount = shakeDirection;
-            _phaseX = frequency;
-            _phaseY = frequency;
-            _phaseZ = frequency;
+            _shakeAmount = Quaternion.AngleAxis(sa.angle, Vector3.up) * sa.amount;
+            _phaseX = period;
+            _phaseY = period;
+            _phaseZ = period;
         }
 
         _shakeTime = _shakeTimer = sa.time;
@@ -869,16 +867,16 @@ public class GameCameraManager : MonoBehaviour
             float weightY = weight + _phaseY;
             float weightZ = weight + _phaseZ;
 
-            float t = 1 / _shakeFrequency;
+            float period = 1 / _shakeFrequency;
             // A push along the view axis, at half the magnitude of the side shake.
             float forward = _shakeAmount.magnitude * k * 0.5f;
 
             shakeVec =
             new Vector3(
-                        TriF(weightX, mx, t),
-                        TriF(weightY, my, t),
-                        TriF(weightZ, mz, t))
-                        + this.transform.forward * TriF(weight, forward, t);
+                        TriF(weightX, mx, period),
+                        TriF(weightY, my, period),
+                        TriF(weightZ, mz, period))
+                        + this.transform.forward * TriF(weight, forward, period);
 
             // Ending resets shakeVec to zero, so no offset lingers after the last frame.
             if (_shakeTimer <= 0)

@@ -80,9 +80,8 @@ public class MapEditorCameraControl : MonoBehaviour {
 			_mouseY -= Input.GetAxis("Mouse Y") * _mouseYSensitivity;
 		}
 		
-		float deadZone = 0.01f;
 		float input = Input.GetAxis("Mouse ScrollWheel");
-		if(input < -deadZone || input > deadZone)
+		if(input < -DEAD_ZONE || input > DEAD_ZONE)
 		{
 			_desireDistance = Mathf.Clamp(_distance - input * _mouseWheelSensityvity, _nearDistance, _farDistance);
 		}
