@@ -69,9 +69,9 @@ namespace UnityEngine
             this.name = name;
             All.Add(this);
             // A Transform kind among the components (RectTransform) takes the plain Transform's place.
-            Type tt = Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
-            AddComponentInternal((Component)Activator.CreateInstance(tt, true));
-            foreach (Type t in components) if (t != tt) AddComponent(t);
+            Type transformType = Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
+            AddComponentInternal((Component)Activator.CreateInstance(transformType, true));
+            foreach (Type t in components) if (t != transformType) AddComponent(t);
         }
 
         public Transform transform { get { return (Transform)_components[0]; } }
