@@ -72,25 +72,25 @@ public class ProtoBuf_ProtoReaderWrap
 			// The 3-argument form does not pre-check types. Each CheckObject raises a Lua error on
 			// a mismatch. The 4-argument form must pass CheckTypes first so that an unsuitable
 			// fourth argument falls through to the error branch.
-			int num = LuaInterface.LuaDLL.lua_gettop(L);
-			if (num == 3)
+			int count = LuaInterface.LuaDLL.lua_gettop(L);
+			if (count == 3)
 			{
-				System.IO.Stream arg_1 = (System.IO.Stream)LuaInterface.ToLua.CheckObject(L, 1, typeof(System.IO.Stream));
-				ProtoBuf.Meta.TypeModel arg_2 = (ProtoBuf.Meta.TypeModel)LuaInterface.ToLua.CheckObject(L, 2, typeof(ProtoBuf.Meta.TypeModel));
-				ProtoBuf.SerializationContext arg_3 = (ProtoBuf.SerializationContext)LuaInterface.ToLua.CheckObject(L, 3, typeof(ProtoBuf.SerializationContext));
-				ProtoBuf.ProtoReader o = new ProtoBuf.ProtoReader(arg_1, arg_2, arg_3);
+				System.IO.Stream arg0 = (System.IO.Stream)LuaInterface.ToLua.CheckObject(L, 1, typeof(System.IO.Stream));
+				ProtoBuf.Meta.TypeModel arg1 = (ProtoBuf.Meta.TypeModel)LuaInterface.ToLua.CheckObject(L, 2, typeof(ProtoBuf.Meta.TypeModel));
+				ProtoBuf.SerializationContext arg2 = (ProtoBuf.SerializationContext)LuaInterface.ToLua.CheckObject(L, 3, typeof(ProtoBuf.SerializationContext));
+				ProtoBuf.ProtoReader o = new ProtoBuf.ProtoReader(arg0, arg1, arg2);
 				LuaInterface.ToLua.PushObject(L, o);
 				result = 1;
 			}
-			else if (num == 4 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(ProtoBuf.Meta.TypeModel), typeof(ProtoBuf.SerializationContext), typeof(int)))
+			else if (count == 4 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(ProtoBuf.Meta.TypeModel), typeof(ProtoBuf.SerializationContext), typeof(int)))
 			{
-				System.IO.Stream arg_1_ = (System.IO.Stream)LuaInterface.ToLua.CheckObject(L, 1, typeof(System.IO.Stream));
-				ProtoBuf.Meta.TypeModel arg_2_ = (ProtoBuf.Meta.TypeModel)LuaInterface.ToLua.CheckObject(L, 2, typeof(ProtoBuf.Meta.TypeModel));
-				ProtoBuf.SerializationContext arg_3_ = (ProtoBuf.SerializationContext)LuaInterface.ToLua.CheckObject(L, 3, typeof(ProtoBuf.SerializationContext));
+				System.IO.Stream arg0 = (System.IO.Stream)LuaInterface.ToLua.CheckObject(L, 1, typeof(System.IO.Stream));
+				ProtoBuf.Meta.TypeModel arg1 = (ProtoBuf.Meta.TypeModel)LuaInterface.ToLua.CheckObject(L, 2, typeof(ProtoBuf.Meta.TypeModel));
+				ProtoBuf.SerializationContext arg2 = (ProtoBuf.SerializationContext)LuaInterface.ToLua.CheckObject(L, 3, typeof(ProtoBuf.SerializationContext));
 				// A Lua number is truncated toward zero when cast to int, so 3.7 becomes 3. Values
 				// outside the int range do not give a meaningful result.
-				int arg_4_ = (int)LuaInterface.LuaDLL.luaL_checknumber(L, 4);
-				ProtoBuf.ProtoReader o = new ProtoBuf.ProtoReader(arg_1_, arg_2_, arg_3_, arg_4_);
+				int arg3 = (int)LuaInterface.LuaDLL.luaL_checknumber(L, 4);
+				ProtoBuf.ProtoReader o = new ProtoBuf.ProtoReader(arg0, arg1, arg2, arg3);
 				LuaInterface.ToLua.PushObject(L, o);
 				result = 1;
 			}
@@ -118,8 +118,8 @@ public class ProtoBuf_ProtoReaderWrap
 		{
 			// Only a stream is accepted. The model and context come from the native default.
 			LuaInterface.ToLua.CheckArgsCount(L, 1);
-			System.IO.Stream arg_1 = (System.IO.Stream)LuaInterface.ToLua.CheckObject(L, 1, typeof(System.IO.Stream));
-			ProtoBuf.ProtoReader o = ProtoBuf.ProtoReader.NewDefaultProtoReader(arg_1);
+			System.IO.Stream arg0 = (System.IO.Stream)LuaInterface.ToLua.CheckObject(L, 1, typeof(System.IO.Stream));
+			ProtoBuf.ProtoReader o = ProtoBuf.ProtoReader.NewDefaultProtoReader(arg0);
 			LuaInterface.ToLua.PushObject(L, o);
 			result = 1;
 		}
@@ -178,7 +178,7 @@ public class ProtoBuf_ProtoReaderWrap
 			uint i = protoReader.ReadUInt32();
 			// Every uint fits exactly in a double (at most 4294967295, well under 2^53), so
 			// pushing it as a number loses nothing.
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)i);
+			LuaInterface.LuaDLL.lua_pushnumber(L, i);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -196,7 +196,7 @@ public class ProtoBuf_ProtoReaderWrap
 			LuaInterface.ToLua.CheckArgsCount(L, 1);
 			ProtoBuf.ProtoReader protoReader = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 1, typeof(ProtoBuf.ProtoReader));
 			short i = protoReader.ReadInt16();
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)i);
+			LuaInterface.LuaDLL.lua_pushnumber(L, i);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -214,7 +214,7 @@ public class ProtoBuf_ProtoReaderWrap
 			LuaInterface.ToLua.CheckArgsCount(L, 1);
 			ProtoBuf.ProtoReader protoReader = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 1, typeof(ProtoBuf.ProtoReader));
 			ushort i = protoReader.ReadUInt16();
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)i);
+			LuaInterface.LuaDLL.lua_pushnumber(L, i);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -232,7 +232,7 @@ public class ProtoBuf_ProtoReaderWrap
 			LuaInterface.ToLua.CheckArgsCount(L, 1);
 			ProtoBuf.ProtoReader protoReader = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 1, typeof(ProtoBuf.ProtoReader));
 			byte i = protoReader.ReadByte();
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)i);
+			LuaInterface.LuaDLL.lua_pushnumber(L, i);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -250,7 +250,7 @@ public class ProtoBuf_ProtoReaderWrap
 			LuaInterface.ToLua.CheckArgsCount(L, 1);
 			ProtoBuf.ProtoReader protoReader = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 1, typeof(ProtoBuf.ProtoReader));
 			sbyte i = protoReader.ReadSByte();
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)i);
+			LuaInterface.LuaDLL.lua_pushnumber(L, i);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -367,10 +367,10 @@ public class ProtoBuf_ProtoReaderWrap
 			LuaInterface.ToLua.CheckArgsCount(L, 3);
 			ProtoBuf.ProtoReader protoReader = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 1, typeof(ProtoBuf.ProtoReader));
 			System.Type objType = (System.Type)LuaInterface.ToLua.CheckObject(L, 2, typeof(System.Type));
-			int arg = (int)LuaInterface.LuaDLL.luaL_checknumber(L, 3);
+			int value = (int)LuaInterface.LuaDLL.luaL_checknumber(L, 3);
 			// The call is expected to throw. The result of zero is only returned if it does not,
 			// and the usual outcome is a Lua error carrying the enum message.
-			protoReader.ThrowEnumException(objType, arg);
+			protoReader.ThrowEnumException(objType, value);
 			result = 0;
 		}
 		catch (System.Exception e)
@@ -411,8 +411,8 @@ public class ProtoBuf_ProtoReaderWrap
 			ProtoBuf.ProtoReader r = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 3, typeof(ProtoBuf.ProtoReader));
 			// The reader comes last because this is the static form. The pushed result is whatever
 			// object the native call returns, which can be nil.
-			object oo = ProtoBuf.ProtoReader.ReadObject(obj, key, r);
-			LuaInterface.ToLua.Push(L, oo);
+			object o = ProtoBuf.ProtoReader.ReadObject(obj, key, r);
+			LuaInterface.ToLua.Push(L, o);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -450,11 +450,11 @@ public class ProtoBuf_ProtoReaderWrap
 		{
 			LuaInterface.ToLua.CheckArgsCount(L, 1);
 			ProtoBuf.ProtoReader protoReader = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 1, typeof(ProtoBuf.ProtoReader));
-			ProtoBuf.SubItemToken valueEx = ProtoBuf.ProtoReader.StartSubItem(protoReader);
+			ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(protoReader);
 			// SubItemToken is pushed with PushValue, not PushObject, because it is a value type.
 			// The script must keep this token and pass it back to EndSubItem together with the
 			// same reader.
-			LuaInterface.ToLua.PushValue(L, valueEx);
+			LuaInterface.ToLua.PushValue(L, token);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -584,10 +584,10 @@ public class ProtoBuf_ProtoReaderWrap
 		{
 			LuaInterface.ToLua.CheckArgsCount(L, 1);
 			ProtoBuf.ProtoReader protoReader = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 1, typeof(ProtoBuf.ProtoReader));
-			float i = protoReader.ReadSingle();
+			float o = protoReader.ReadSingle();
 			// The float is widened to double, which is exact, so the script sees the same value
 			// the reader decoded.
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)i);
+			LuaInterface.LuaDLL.lua_pushnumber(L, o);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -622,11 +622,11 @@ public class ProtoBuf_ProtoReaderWrap
 		try
 		{
 			LuaInterface.ToLua.CheckArgsCount(L, 2);
-			byte[] value00 = LuaInterface.ToLua.CheckByteBuffer(L, 1);
+			byte[] value = LuaInterface.ToLua.CheckByteBuffer(L, 1);
 			// The reader comes last here too. The returned array is pushed as a new value, so
 			// scripts should use the result rather than the input buffer.
 			ProtoBuf.ProtoReader r = (ProtoBuf.ProtoReader)LuaInterface.ToLua.CheckObject(L, 2, typeof(ProtoBuf.ProtoReader));
-			byte[] arr = ProtoBuf.ProtoReader.AppendBytes(value00, r);
+			byte[] arr = ProtoBuf.ProtoReader.AppendBytes(value, r);
 			LuaInterface.ToLua.Push(L, arr);
 			result = 1;
 		}
@@ -644,34 +644,34 @@ public class ProtoBuf_ProtoReaderWrap
 		{
 			// Overloads are chosen by exact argument count and then by type. A script that passes
 			// extra arguments gets an error instead of a partial match.
-			int num = LuaInterface.LuaDLL.lua_gettop(L);
+			int count = LuaInterface.LuaDLL.lua_gettop(L);
 			// The LuaOut<int> slots only mark out-parameters so that the overload can be picked by
 			// argument count. Their values are never read. The results come back as extra return
 			// values instead.
-			if (num == 4 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(bool), typeof(ProtoBuf.PrefixStyle), typeof(LuaInterface.LuaOut<int>)))
+			if (count == 4 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(bool), typeof(ProtoBuf.PrefixStyle), typeof(LuaInterface.LuaOut<int>)))
 			{
-				System.IO.Stream value = (System.IO.Stream)LuaInterface.ToLua.ToObject(L, 1);
-				bool flag = LuaInterface.LuaDLL.lua_toboolean(L, 2);
-				ProtoBuf.PrefixStyle value2 = (ProtoBuf.PrefixStyle)LuaInterface.ToLua.ToObject(L, 3);
-				int num2;
-				int value3 = ProtoBuf.ProtoReader.ReadLengthPrefix(value, flag, value2, out num2);
-				LuaInterface.LuaDLL.lua_pushinteger(L, value3);
-				LuaInterface.LuaDLL.lua_pushinteger(L, num2);
+				System.IO.Stream source = (System.IO.Stream)LuaInterface.ToLua.ToObject(L, 1);
+				bool expectHeader = LuaInterface.LuaDLL.lua_toboolean(L, 2);
+				ProtoBuf.PrefixStyle style = (ProtoBuf.PrefixStyle)LuaInterface.ToLua.ToObject(L, 3);
+				int fieldNumber;
+				int length = ProtoBuf.ProtoReader.ReadLengthPrefix(source, expectHeader, style, out fieldNumber);
+				LuaInterface.LuaDLL.lua_pushinteger(L, length);
+				LuaInterface.LuaDLL.lua_pushinteger(L, fieldNumber);
 				// This returns two Lua results: the length read, then the out value. A script
 				// written as "local len, n = ..." relies on this order.
 				result = 2;
 			}
-			else if (num == 5 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(bool), typeof(ProtoBuf.PrefixStyle), typeof(LuaInterface.LuaOut<int>), typeof(LuaInterface.LuaOut<int>)))
+			else if (count == 5 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(bool), typeof(ProtoBuf.PrefixStyle), typeof(LuaInterface.LuaOut<int>), typeof(LuaInterface.LuaOut<int>)))
 			{
-				System.IO.Stream value4 = (System.IO.Stream)LuaInterface.ToLua.ToObject(L, 1);
-				bool flag2 = LuaInterface.LuaDLL.lua_toboolean(L, 2);
-				ProtoBuf.PrefixStyle value5 = (ProtoBuf.PrefixStyle)LuaInterface.ToLua.ToObject(L, 3);
-				int num3;
-				int num4;
-				int value6 = ProtoBuf.ProtoReader.ReadLengthPrefix(value4, flag2, value5, out num3, out num4);
-				LuaInterface.LuaDLL.lua_pushinteger(L, value6);
-				LuaInterface.LuaDLL.lua_pushinteger(L, num3);
-				LuaInterface.LuaDLL.lua_pushinteger(L, num4);
+				System.IO.Stream source = (System.IO.Stream)LuaInterface.ToLua.ToObject(L, 1);
+				bool expectHeader = LuaInterface.LuaDLL.lua_toboolean(L, 2);
+				ProtoBuf.PrefixStyle style = (ProtoBuf.PrefixStyle)LuaInterface.ToLua.ToObject(L, 3);
+				int fieldNumber;
+				int bytesRead;
+				int length = ProtoBuf.ProtoReader.ReadLengthPrefix(source, expectHeader, style, out fieldNumber, out bytesRead);
+				LuaInterface.LuaDLL.lua_pushinteger(L, length);
+				LuaInterface.LuaDLL.lua_pushinteger(L, fieldNumber);
+				LuaInterface.LuaDLL.lua_pushinteger(L, bytesRead);
 				// This returns three results in the order return value, first out, second out. It
 				// must stay in step with the three pushes above.
 				result = 3;
@@ -751,10 +751,10 @@ public class ProtoBuf_ProtoReaderWrap
 		int result;
 		try
 		{
-			int num = LuaInterface.LuaDLL.lua_gettop(L);
+			int argCount = LuaInterface.LuaDLL.lua_gettop(L);
 			// The first overload returns a new array of count bytes. The 4-argument overload below
 			// pushes nothing and returns zero results.
-			if (num == 2 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(int)))
+			if (argCount == 2 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(int)))
 			{
 				System.IO.Stream stream = (System.IO.Stream)LuaInterface.ToLua.ToObject(L, 1);
 				// lua_tonumber is used without a check because CheckTypes above has already
@@ -764,7 +764,7 @@ public class ProtoBuf_ProtoReaderWrap
 				LuaInterface.ToLua.Push(L, b);
 				result = 1;
 			}
-			else if (num == 4 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(byte[]), typeof(int), typeof(int)))
+			else if (argCount == 4 && LuaInterface.TypeChecker.CheckTypes(L, 1, typeof(System.IO.Stream), typeof(byte[]), typeof(int), typeof(int)))
 			{
 				System.IO.Stream stream = (System.IO.Stream)LuaInterface.ToLua.ToObject(L, 1);
 				// The buffer is fetched with CheckByteBuffer, which accepts the byte-buffer forms
@@ -922,15 +922,15 @@ public class ProtoBuf_ProtoReaderWrap
 		{
 			obj = LuaInterface.ToLua.ToObject(L, 1);
 			ProtoBuf.ProtoReader protoReader = (ProtoBuf.ProtoReader)obj;
-			ProtoBuf.WireType e = protoReader.WireType;
-			// The enum is boxed as System.Enum so that ToLua pushes it as an enum value rather
+			ProtoBuf.WireType wireType = protoReader.WireType;
+			// The enum is boxed as object so that ToLua pushes it as an enum value rather
 			// than a plain number. Scripts compare it against WireType values.
-			LuaInterface.ToLua.Push(L, (System.Enum)e);
+			LuaInterface.ToLua.Push(L, wireType);
 			result = 1;
 		}
-		catch (System.Exception e2)
+		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e2, obj == null ? "attempt to index WireType on a nil value" : e2.Message);
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, obj == null ? "attempt to index WireType on a nil value" : e.Message);
 		}
 		return result;
 	}
