@@ -366,10 +366,10 @@ public class TweenerWrap
 			// ToObject is used rather than CheckObject, so a nil operand becomes null and is still
 			// compared. An operand that is not a UnityEngine.Object fails the cast and is reported
 			// as a Lua error.
-			UnityEngine.Object @object = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 1);
-			UnityEngine.Object object2 = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 2);
+			UnityEngine.Object lhs = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 1);
+			UnityEngine.Object rhs = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 2);
 			// UnityEngine.Object's == operator also treats a destroyed object as equal to null.
-			bool b = @object == object2;
+			bool b = lhs == rhs;
 			LuaInterface.LuaDLL.lua_pushboolean(L, b);
 			// One boolean result is returned to Lua.
 			result = 1;
@@ -401,24 +401,23 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_method(System.IntPtr L)
 	{
-		// obj2 records whether a receiver was found, so the catch can tell the two failures apart.
+		// o records whether a receiver was found, so the catch can tell the two failures apart.
 		// With a nil receiver the cast yields null and the member access throws, and Lua sees
 		// "attempt to index method on a nil value". In every other case the exception's own
 		// message is passed on. All getters and setters below follow this pattern.
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			Tweener.Method method = tweener.method;
 			LuaInterface.ToLua.Push(L, method);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index method on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index method on a nil value");
 		}
 		return result;
 	}
@@ -426,20 +425,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_style(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			Tweener.Style style = tweener.style;
 			LuaInterface.ToLua.Push(L, style);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index style on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index style on a nil value");
 		}
 		return result;
 	}
@@ -447,20 +445,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_animationCurve(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			UnityEngine.AnimationCurve animationCurve = tweener.animationCurve;
 			LuaInterface.ToLua.PushObject(L, animationCurve);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index animationCurve on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index animationCurve on a nil value");
 		}
 		return result;
 	}
@@ -468,20 +465,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_ignoreTimeScale(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			bool ignoreTimeScale = tweener.ignoreTimeScale;
 			LuaInterface.LuaDLL.lua_pushboolean(L, ignoreTimeScale);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index ignoreTimeScale on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index ignoreTimeScale on a nil value");
 		}
 		return result;
 	}
@@ -489,20 +485,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_delay(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			float delay = tweener.delay;
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)delay);
+			LuaInterface.LuaDLL.lua_pushnumber(L, delay);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index delay on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index delay on a nil value");
 		}
 		return result;
 	}
@@ -510,20 +505,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_duration(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			float duration = tweener.duration;
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)duration);
+			LuaInterface.LuaDLL.lua_pushnumber(L, duration);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index duration on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index duration on a nil value");
 		}
 		return result;
 	}
@@ -531,20 +525,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_steeperCurves(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			bool steeperCurves = tweener.steeperCurves;
 			LuaInterface.LuaDLL.lua_pushboolean(L, steeperCurves);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index steeperCurves on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index steeperCurves on a nil value");
 		}
 		return result;
 	}
@@ -552,20 +545,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_tweenGroup(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			int tweenGroup = tweener.tweenGroup;
 			LuaInterface.LuaDLL.lua_pushinteger(L, tweenGroup);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index tweenGroup on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index tweenGroup on a nil value");
 		}
 		return result;
 	}
@@ -573,20 +565,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_onFinished(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			System.Collections.Generic.List<System.Action> onFinished = tweener.onFinished;
 			LuaInterface.ToLua.PushObject(L, onFinished);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index onFinished on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index onFinished on a nil value");
 		}
 		return result;
 	}
@@ -594,20 +585,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_amountPerDelta(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			float amountPerDelta = tweener.amountPerDelta;
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)amountPerDelta);
+			LuaInterface.LuaDLL.lua_pushnumber(L, amountPerDelta);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index amountPerDelta on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index amountPerDelta on a nil value");
 		}
 		return result;
 	}
@@ -615,20 +605,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_tweenFactor(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			float tweenFactor = tweener.tweenFactor;
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)tweenFactor);
+			LuaInterface.LuaDLL.lua_pushnumber(L, tweenFactor);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index tweenFactor on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index tweenFactor on a nil value");
 		}
 		return result;
 	}
@@ -636,20 +625,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_direction(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			AnimationOrTween.Direction direction = tweener.direction;
 			LuaInterface.ToLua.Push(L, direction);
 			result = 1;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index direction on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index direction on a nil value");
 		}
 		return result;
 	}
@@ -676,15 +664,14 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_method(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
 			// Setters do not check the argument count: the receiver is at index 1 and the new
 			// value at index 2.
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			// Enum values arrive as userdata and are checked against Tweener.Method.
 			Tweener.Method method = (Tweener.Method)LuaInterface.ToLua.CheckObject(L, 2, typeof(Tweener.Method));
 			tweener.method = method;
@@ -692,7 +679,7 @@ public class TweenerWrap
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index method on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index method on a nil value");
 		}
 		return result;
 	}
@@ -700,20 +687,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_style(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			Tweener.Style style = (Tweener.Style)LuaInterface.ToLua.CheckObject(L, 2, typeof(Tweener.Style));
 			tweener.style = style;
 			result = 0;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index style on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index style on a nil value");
 		}
 		return result;
 	}
@@ -721,20 +707,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_animationCurve(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			UnityEngine.AnimationCurve animationCurve = (UnityEngine.AnimationCurve)LuaInterface.ToLua.CheckObject(L, 2, typeof(UnityEngine.AnimationCurve));
 			tweener.animationCurve = animationCurve;
 			result = 0;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index animationCurve on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index animationCurve on a nil value");
 		}
 		return result;
 	}
@@ -742,20 +727,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_ignoreTimeScale(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			bool ignoreTimeScale = LuaInterface.LuaDLL.luaL_checkboolean(L, 2);
 			tweener.ignoreTimeScale = ignoreTimeScale;
 			result = 0;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index ignoreTimeScale on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index ignoreTimeScale on a nil value");
 		}
 		return result;
 	}
@@ -763,13 +747,12 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_delay(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			// The value is narrowed to float; a double beyond the float range becomes infinity.
 			float delay = (float)LuaInterface.LuaDLL.luaL_checknumber(L, 2);
 			tweener.delay = delay;
@@ -777,7 +760,7 @@ public class TweenerWrap
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index delay on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index delay on a nil value");
 		}
 		return result;
 	}
@@ -785,13 +768,12 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_duration(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			// The same narrowing as delay applies; no range is enforced here.
 			float duration = (float)LuaInterface.LuaDLL.luaL_checknumber(L, 2);
 			tweener.duration = duration;
@@ -799,7 +781,7 @@ public class TweenerWrap
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index duration on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index duration on a nil value");
 		}
 		return result;
 	}
@@ -807,20 +789,19 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_steeperCurves(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			bool steeperCurves = LuaInterface.LuaDLL.luaL_checkboolean(L, 2);
 			tweener.steeperCurves = steeperCurves;
 			result = 0;
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index steeperCurves on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index steeperCurves on a nil value");
 		}
 		return result;
 	}
@@ -828,13 +809,12 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_tweenGroup(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			// The double is truncated toward zero: 2.9 becomes 2 and -1.5 becomes -1. Values
 			// outside the int range give an unspecified int.
 			int tweenGroup = (int)LuaInterface.LuaDLL.luaL_checknumber(L, 2);
@@ -843,7 +823,7 @@ public class TweenerWrap
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index tweenGroup on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index tweenGroup on a nil value");
 		}
 		return result;
 	}
@@ -851,13 +831,12 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_onFinished(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			// This replaces the whole callback list. Unlike SetOnFinished, no branch wraps a Lua
 			// function here, so the value must already be a List<Action>.
 			System.Collections.Generic.List<System.Action> onFinished = (System.Collections.Generic.List<System.Action>)LuaInterface.ToLua.CheckObject(L, 2, typeof(System.Collections.Generic.List<System.Action>));
@@ -866,7 +845,7 @@ public class TweenerWrap
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index onFinished on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index onFinished on a nil value");
 		}
 		return result;
 	}
@@ -874,13 +853,12 @@ public class TweenerWrap
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set_tweenFactor(System.IntPtr L)
 	{
-		object obj2 = null;
+		object o = null;
 		int result;
 		try
 		{
-			object obj = LuaInterface.ToLua.ToObject(L, 1);
-			obj2 = obj;
-			Tweener tweener = (Tweener)obj;
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			Tweener tweener = (Tweener)o;
 			// The value is not clamped here; any range handling is left to the tweenFactor setter.
 			float tweenFactor = (float)LuaInterface.LuaDLL.luaL_checknumber(L, 2);
 			tweener.tweenFactor = tweenFactor;
@@ -888,7 +866,7 @@ public class TweenerWrap
 		}
 		catch (System.Exception e)
 		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (obj2 != null) ? e.Message : "attempt to index tweenFactor on a nil value");
+			result = LuaInterface.LuaDLL.toluaL_exception(L, e, (o != null) ? e.Message : "attempt to index tweenFactor on a nil value");
 		}
 		return result;
 	}
