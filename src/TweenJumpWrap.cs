@@ -49,11 +49,11 @@ public class TweenJumpWrap
 	{
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// The TweenJump form is tested before the GameObject form with the same count. Four
 			// arguments mean the target is a Transform; five mean it is a ground point given as x
 			// and z.
-			if (num == 4 && TypeChecker.CheckTypes(L, 1, typeof(TweenJump), typeof(float), typeof(Transform), typeof(float)))
+			if (count == 4 && TypeChecker.CheckTypes(L, 1, typeof(TweenJump), typeof(float), typeof(Transform), typeof(float)))
 			{
 				TweenJump tweenJump = (TweenJump)ToLua.ToObject(L, 1);
 				// lua_tonumber is not checked here, because CheckTypes has already confirmed that
@@ -64,36 +64,36 @@ public class TweenJumpWrap
 				tweenJump.Begin(duration, targetTransform, jumpHeightY);
 				return 0;
 			}
-			if (num == 4 && TypeChecker.CheckTypes(L, 1, typeof(GameObject), typeof(float), typeof(Transform), typeof(float)))
+			if (count == 4 && TypeChecker.CheckTypes(L, 1, typeof(GameObject), typeof(float), typeof(Transform), typeof(float)))
 			{
 				GameObject go = (GameObject)ToLua.ToObject(L, 1);
-				float duration2 = (float)LuaDLL.lua_tonumber(L, 2);
-				Transform targetTransform2 = (Transform)ToLua.ToObject(L, 3);
-				float jumpHeightY2 = (float)LuaDLL.lua_tonumber(L, 4);
+				float duration = (float)LuaDLL.lua_tonumber(L, 2);
+				Transform targetTransform = (Transform)ToLua.ToObject(L, 3);
+				float jumpHeightY = (float)LuaDLL.lua_tonumber(L, 4);
 				// This is the static overload, and the TweenJump it returns is pushed so the
 				// script can keep a handle to it.
-				TweenJump o = TweenJump.Begin(go, duration2, targetTransform2, jumpHeightY2);
+				TweenJump o = TweenJump.Begin(go, duration, targetTransform, jumpHeightY);
 				ToLua.Push(L, o);
 				return 1;
 			}
-			if (num == 5 && TypeChecker.CheckTypes(L, 1, typeof(TweenJump), typeof(float), typeof(float), typeof(float), typeof(float)))
+			if (count == 5 && TypeChecker.CheckTypes(L, 1, typeof(TweenJump), typeof(float), typeof(float), typeof(float), typeof(float)))
 			{
-				TweenJump tweenJump2 = (TweenJump)ToLua.ToObject(L, 1);
-				float duration3 = (float)LuaDLL.lua_tonumber(L, 2);
+				TweenJump tweenJump = (TweenJump)ToLua.ToObject(L, 1);
+				float duration = (float)LuaDLL.lua_tonumber(L, 2);
 				float x = (float)LuaDLL.lua_tonumber(L, 3);
 				float z = (float)LuaDLL.lua_tonumber(L, 4);
-				float jumpHeightY3 = (float)LuaDLL.lua_tonumber(L, 5);
-				tweenJump2.Begin(duration3, x, z, jumpHeightY3);
+				float jumpHeightY = (float)LuaDLL.lua_tonumber(L, 5);
+				tweenJump.Begin(duration, x, z, jumpHeightY);
 				return 0;
 			}
-			if (num == 5 && TypeChecker.CheckTypes(L, 1, typeof(GameObject), typeof(float), typeof(float), typeof(float), typeof(float)))
+			if (count == 5 && TypeChecker.CheckTypes(L, 1, typeof(GameObject), typeof(float), typeof(float), typeof(float), typeof(float)))
 			{
-				GameObject go2 = (GameObject)ToLua.ToObject(L, 1);
-				float duration4 = (float)LuaDLL.lua_tonumber(L, 2);
-				float x2 = (float)LuaDLL.lua_tonumber(L, 3);
-				float z2 = (float)LuaDLL.lua_tonumber(L, 4);
-				float jumpHeightY4 = (float)LuaDLL.lua_tonumber(L, 5);
-				TweenJump o = TweenJump.Begin(go2, duration4, x2, z2, jumpHeightY4);
+				GameObject go = (GameObject)ToLua.ToObject(L, 1);
+				float duration = (float)LuaDLL.lua_tonumber(L, 2);
+				float x = (float)LuaDLL.lua_tonumber(L, 3);
+				float z = (float)LuaDLL.lua_tonumber(L, 4);
+				float jumpHeightY = (float)LuaDLL.lua_tonumber(L, 5);
+				TweenJump o = TweenJump.Begin(go, duration, x, z, jumpHeightY);
 				ToLua.Push(L, o);
 				return 1;
 			}
