@@ -28,30 +28,30 @@ public class VisibleCheckerWrap
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int Get(IntPtr L)
 	{
-		int result2;
+		int result;
 		try
 		{
 			// Exactly two arguments are required, and any other count raises a Lua error.
 			ToLua.CheckArgsCount(L, 2);
-			GameObject arg = (GameObject)ToLua.CheckUnityObject(L, 1, typeof(GameObject));
+			GameObject go = (GameObject)ToLua.CheckUnityObject(L, 1, typeof(GameObject));
 			// Lua numbers are truncated toward zero by the cast, so 2.9 becomes level 2.
-			int arg2 = (int)LuaDLL.luaL_checknumber(L, 2);
-			VisibleChecker visibleChecker = VisibleChecker.Get(arg, arg2);
+			int level = (int)LuaDLL.luaL_checknumber(L, 2);
+			VisibleChecker visibleChecker = VisibleChecker.Get(go, level);
 			ToLua.Push(L, visibleChecker);
 			// The return value is the number of results left on the Lua stack. Setters return 0.
-			result2 = 1;
+			result = 1;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, null);
+			result = LuaDLL.toluaL_exception(L, ex, null);
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int op_Equality(IntPtr L)
 	{
-		int result2;
+		int result;
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
@@ -60,105 +60,105 @@ public class VisibleCheckerWrap
 			// This uses UnityEngine.Object's overloaded ==, so a destroyed component compares
 			// equal to nil. A value that isn't a UnityEngine.Object fails the cast and surfaces as
 			// a Lua error.
-			bool flag = lhs == rhs;
-			LuaDLL.lua_pushboolean(L, flag);
-			result2 = 1;
+			bool b = lhs == rhs;
+			LuaDLL.lua_pushboolean(L, b);
+			result = 1;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, null);
+			result = LuaDLL.toluaL_exception(L, ex, null);
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get__level(IntPtr L)
 	{
 		object obj = null;
-		int result2;
+		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			VisibleChecker visibleChecker = (VisibleChecker)obj;
 			int level = visibleChecker._level;
 			LuaDLL.lua_pushinteger(L, level);
-			result2 = 1;
+			result = 1;
 		}
 		catch (Exception ex)
 		{
 			// When argument 1 was nil, the cast yields null and the field read throws. The message
 			// is then replaced with a Lua-style index error; otherwise the exception's own text is
 			// kept.
-			result2 = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _level on a nil value");
+			result = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _level on a nil value");
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get__renderers(IntPtr L)
 	{
 		object obj = null;
-		int result2;
+		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			VisibleChecker visibleChecker = (VisibleChecker)obj;
 			Renderer[] renderers = visibleChecker._renderers;
-			ToLua.Push(L, (Array)renderers);
-			result2 = 1;
+			ToLua.Push(L, renderers);
+			result = 1;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _renderers on a nil value");
+			result = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _renderers on a nil value");
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get__isVisible(IntPtr L)
 	{
 		object obj = null;
-		int result2;
+		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			VisibleChecker visibleChecker = (VisibleChecker)obj;
 			bool isVisible = visibleChecker._isVisible;
 			LuaDLL.lua_pushboolean(L, isVisible);
-			result2 = 1;
+			result = 1;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _isVisible on a nil value");
+			result = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _isVisible on a nil value");
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get__onVisibleCallback(IntPtr L)
 	{
 		object obj = null;
-		int result2;
+		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			VisibleChecker visibleChecker = (VisibleChecker)obj;
 			Action<bool> onVisibleCallback = visibleChecker._onVisibleCallback;
-			ToLua.Push(L, (Delegate)onVisibleCallback);
-			result2 = 1;
+			ToLua.Push(L, onVisibleCallback);
+			result = 1;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _onVisibleCallback on a nil value");
+			result = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _onVisibleCallback on a nil value");
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set__level(IntPtr L)
 	{
 		object obj = null;
-		int result2;
+		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -166,60 +166,60 @@ public class VisibleCheckerWrap
 			// The same truncation as Get applies, so 3.7 stores 3.
 			int level = (int)LuaDLL.luaL_checknumber(L, 2);
 			visibleChecker._level = level;
-			result2 = 0;
+			result = 0;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _level on a nil value");
+			result = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _level on a nil value");
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set__renderers(IntPtr L)
 	{
 		object obj = null;
-		int result2;
+		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			VisibleChecker visibleChecker = (VisibleChecker)obj;
 			Renderer[] renderers = ToLua.CheckObjectArray<Renderer>(L, 2);
 			visibleChecker._renderers = renderers;
-			result2 = 0;
+			result = 0;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _renderers on a nil value");
+			result = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _renderers on a nil value");
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set__isVisible(IntPtr L)
 	{
 		object obj = null;
-		int result2;
+		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			VisibleChecker visibleChecker = (VisibleChecker)obj;
 			bool isVisible = LuaDLL.luaL_checkboolean(L, 2);
 			visibleChecker._isVisible = isVisible;
-			result2 = 0;
+			result = 0;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _isVisible on a nil value");
+			result = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _isVisible on a nil value");
 		}
-		return result2;
+		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int set__onVisibleCallback(IntPtr L)
 	{
 		object obj = null;
-		int result2;
+		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -238,12 +238,12 @@ public class VisibleCheckerWrap
 				onVisibleCallback = (DelegateFactory.CreateDelegate(typeof(Action<bool>), func) as Action<bool>);
 			}
 			visibleChecker._onVisibleCallback = onVisibleCallback;
-			result2 = 0;
+			result = 0;
 		}
 		catch (Exception ex)
 		{
-			result2 = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _onVisibleCallback on a nil value");
+			result = LuaDLL.toluaL_exception(L, ex, (obj != null) ? ex.Message : "attempt to index _onVisibleCallback on a nil value");
 		}
-		return result2;
+		return result;
 	}
 }
