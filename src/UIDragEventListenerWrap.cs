@@ -125,10 +125,10 @@ public class UIDragEventListenerWrap
 			ToLua.CheckArgsCount(L, 2);
 			// Unity's overloaded == is used, so a destroyed object compares equal to null. A value
 			// that is not a UnityEngine.Object fails the cast and raises a Lua error.
-			UnityEngine.Object object_My_Value = (UnityEngine.Object)ToLua.ToObject(L, 1);
-			UnityEngine.Object object_My_Value2 = (UnityEngine.Object)ToLua.ToObject(L, 2);
-			bool flag = object_My_Value == object_My_Value2;
-			LuaDLL.lua_pushboolean(L, flag);
+			UnityEngine.Object lhs = (UnityEngine.Object)ToLua.ToObject(L, 1);
+			UnityEngine.Object rhs = (UnityEngine.Object)ToLua.ToObject(L, 2);
+			bool b = lhs == rhs;
+			LuaDLL.lua_pushboolean(L, b);
 			result = 1;
 		}
 		catch (Exception e)
@@ -151,8 +151,8 @@ public class UIDragEventListenerWrap
 			// A nil self casts to null without error; the field read then throws
 			// NullReferenceException, which the catch reports as an "attempt to index" error.
 			UIDragEventListener uIDragEventListener = (UIDragEventListener)obj;
-			Action<UnityEngine.GameObject> action_My = uIDragEventListener._onBeginDrag;
-			ToLua.Push(L, action_My);
+			Action<UnityEngine.GameObject> callback = uIDragEventListener._onBeginDrag;
+			ToLua.Push(L, callback);
 			result = 1;
 		}
 		catch (Exception e)
@@ -175,8 +175,8 @@ public class UIDragEventListenerWrap
 			UIDragEventListener uIDragEventListener = (UIDragEventListener)obj;
 			// The drag callback receives the GameObject and a Vector2, while the begin and out
 			// callbacks take only the GameObject.
-			Action<UnityEngine.GameObject, UnityEngine.Vector2> action_My = uIDragEventListener._onDrag;
-			ToLua.Push(L, action_My);
+			Action<UnityEngine.GameObject, UnityEngine.Vector2> callback = uIDragEventListener._onDrag;
+			ToLua.Push(L, callback);
 			result = 1;
 		}
 		catch (Exception e)
@@ -195,8 +195,8 @@ public class UIDragEventListenerWrap
 		{
 			obj = ToLua.ToObject(L, 1);
 			UIDragEventListener uIDragEventListener = (UIDragEventListener)obj;
-			Action<UnityEngine.GameObject> action_My = uIDragEventListener._onDragOut;
-			ToLua.Push(L, action_My);
+			Action<UnityEngine.GameObject> callback = uIDragEventListener._onDragOut;
+			ToLua.Push(L, callback);
 			result = 1;
 		}
 		catch (Exception e)
@@ -255,21 +255,21 @@ public class UIDragEventListenerWrap
 		{
 			obj = ToLua.ToObject(L, 1);
 			UIDragEventListener uIDragEventListener = (UIDragEventListener)obj;
-			Action<UnityEngine.GameObject> action_My = null;
+			Action<UnityEngine.GameObject> callback = null;
 			// A raw Lua function is wrapped into an Action through DelegateFactory. Any other
 			// value must already be a delegate of this exact Action type.
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 2);
 			if (luaTypes != LuaTypes.LUA_TFUNCTION)
 			{
-				action_My = (Action<UnityEngine.GameObject>)ToLua.CheckObject(L, 2, typeof(Action<UnityEngine.GameObject>));
+				callback = (Action<UnityEngine.GameObject>)ToLua.CheckObject(L, 2, typeof(Action<UnityEngine.GameObject>));
 			}
 			else
 			{
 				LuaFunction func = ToLua.ToLuaFunction(L, 2);
-				action_My = (DelegateFactory.CreateDelegate(typeof(Action<UnityEngine.GameObject>), func) as Action<UnityEngine.GameObject>);
+				callback = (DelegateFactory.CreateDelegate(typeof(Action<UnityEngine.GameObject>), func) as Action<UnityEngine.GameObject>);
 			}
 			// Plain assignment replaces any earlier callback rather than adding to it.
-			uIDragEventListener._onBeginDrag = action_My;
+			uIDragEventListener._onBeginDrag = callback;
 			result = 0;
 		}
 		catch (Exception e)
@@ -288,18 +288,18 @@ public class UIDragEventListenerWrap
 		{
 			obj = ToLua.ToObject(L, 1);
 			UIDragEventListener uIDragEventListener = (UIDragEventListener)obj;
-			Action<UnityEngine.GameObject, UnityEngine.Vector2> action_My = null;
+			Action<UnityEngine.GameObject, UnityEngine.Vector2> callback = null;
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 2);
 			if (luaTypes != LuaTypes.LUA_TFUNCTION)
 			{
-				action_My = (Action<UnityEngine.GameObject, UnityEngine.Vector2>)ToLua.CheckObject(L, 2, typeof(Action<UnityEngine.GameObject, UnityEngine.Vector2>));
+				callback = (Action<UnityEngine.GameObject, UnityEngine.Vector2>)ToLua.CheckObject(L, 2, typeof(Action<UnityEngine.GameObject, UnityEngine.Vector2>));
 			}
 			else
 			{
 				LuaFunction func = ToLua.ToLuaFunction(L, 2);
-				action_My = (DelegateFactory.CreateDelegate(typeof(Action<UnityEngine.GameObject, UnityEngine.Vector2>), func) as Action<UnityEngine.GameObject, UnityEngine.Vector2>);
+				callback = (DelegateFactory.CreateDelegate(typeof(Action<UnityEngine.GameObject, UnityEngine.Vector2>), func) as Action<UnityEngine.GameObject, UnityEngine.Vector2>);
 			}
-			uIDragEventListener._onDrag = action_My;
+			uIDragEventListener._onDrag = callback;
 			result = 0;
 		}
 		catch (Exception e)
@@ -318,18 +318,18 @@ public class UIDragEventListenerWrap
 		{
 			obj = ToLua.ToObject(L, 1);
 			UIDragEventListener uIDragEventListener = (UIDragEventListener)obj;
-			Action<UnityEngine.GameObject> action_My = null;
+			Action<UnityEngine.GameObject> callback = null;
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 2);
 			if (luaTypes != LuaTypes.LUA_TFUNCTION)
 			{
-				action_My = (Action<UnityEngine.GameObject>)ToLua.CheckObject(L, 2, typeof(Action<UnityEngine.GameObject>));
+				callback = (Action<UnityEngine.GameObject>)ToLua.CheckObject(L, 2, typeof(Action<UnityEngine.GameObject>));
 			}
 			else
 			{
 				LuaFunction func = ToLua.ToLuaFunction(L, 2);
-				action_My = (DelegateFactory.CreateDelegate(typeof(Action<UnityEngine.GameObject>), func) as Action<UnityEngine.GameObject>);
+				callback = (DelegateFactory.CreateDelegate(typeof(Action<UnityEngine.GameObject>), func) as Action<UnityEngine.GameObject>);
 			}
-			uIDragEventListener._onDragOut = action_My;
+			uIDragEventListener._onDragOut = callback;
 			result = 0;
 		}
 		catch (Exception e)

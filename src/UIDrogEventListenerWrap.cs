@@ -72,10 +72,10 @@ public class UIDrogEventListenerWrap
 			ToLua.CheckArgsCount(L, 2);
 			// Unity's == treats a destroyed object as null. A value that is not a
 			// UnityEngine.Object fails the cast and raises a Lua error.
-			UnityEngine.Object object_My_Value = (UnityEngine.Object)ToLua.ToObject(L, 1);
-			UnityEngine.Object object_My_Value2 = (UnityEngine.Object)ToLua.ToObject(L, 2);
-			bool flag = object_My_Value == object_My_Value2;
-			LuaDLL.lua_pushboolean(L, flag);
+			UnityEngine.Object lhs = (UnityEngine.Object)ToLua.ToObject(L, 1);
+			UnityEngine.Object rhs = (UnityEngine.Object)ToLua.ToObject(L, 2);
+			bool b = lhs == rhs;
+			LuaDLL.lua_pushboolean(L, b);
 			result = 1;
 		}
 		catch (Exception e)
@@ -97,8 +97,8 @@ public class UIDrogEventListenerWrap
 			// A nil self casts to null; the field read then throws, and the catch reports it as
 			// "attempt to index".
 			UIDrogEventListener uIDrogEventListener = (UIDrogEventListener)obj;
-			Action<UnityEngine.GameObject> action_My = uIDrogEventListener._onDrop;
-			ToLua.Push(L, action_My);
+			Action<UnityEngine.GameObject> callback = uIDrogEventListener._onDrop;
+			ToLua.Push(L, callback);
 			result = 1;
 		}
 		catch (Exception e)
@@ -157,21 +157,21 @@ public class UIDrogEventListenerWrap
 		{
 			obj = ToLua.ToObject(L, 1);
 			UIDrogEventListener uIDrogEventListener = (UIDrogEventListener)obj;
-			Action<UnityEngine.GameObject> action_My = null;
+			Action<UnityEngine.GameObject> callback = null;
 			// Lua functions are wrapped through DelegateFactory. Other values must already be an
 			// Action<GameObject>.
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 2);
 			if (luaTypes != LuaTypes.LUA_TFUNCTION)
 			{
-				action_My = (Action<UnityEngine.GameObject>)ToLua.CheckObject(L, 2, typeof(Action<UnityEngine.GameObject>));
+				callback = (Action<UnityEngine.GameObject>)ToLua.CheckObject(L, 2, typeof(Action<UnityEngine.GameObject>));
 			}
 			else
 			{
 				LuaFunction func = ToLua.ToLuaFunction(L, 2);
-				action_My = (DelegateFactory.CreateDelegate(typeof(Action<UnityEngine.GameObject>), func) as Action<UnityEngine.GameObject>);
+				callback = (DelegateFactory.CreateDelegate(typeof(Action<UnityEngine.GameObject>), func) as Action<UnityEngine.GameObject>);
 			}
 			// This overwrites any earlier drop callback instead of combining with it.
-			uIDrogEventListener._onDrop = action_My;
+			uIDrogEventListener._onDrop = callback;
 			result = 0;
 		}
 		catch (Exception e)
