@@ -42,12 +42,12 @@ public class CustomGraphicRaycasterWrap
 		{
 			LuaInterface.ToLua.CheckArgsCount(L, 2);
 			// ToObject, unlike CheckObject, lets either side be nil without raising.
-			UnityEngine.Object obj = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 1);
-			UnityEngine.Object x = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 2);
+			UnityEngine.Object lhs = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 1);
+			UnityEngine.Object rhs = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 2);
 			// UnityEngine.Object's == also counts a destroyed object as equal to null, so a
 			// destroyed raycaster compares equal to nil.
-			bool o = obj == x;
-			LuaInterface.LuaDLL.lua_pushboolean(L, o);
+			bool b = lhs == rhs;
+			LuaInterface.LuaDLL.lua_pushboolean(L, b);
 			result = 1;
 		}
 		catch (System.Exception e)

@@ -187,11 +187,11 @@ public class UIEventListenerWrap
 			LuaInterface.ToLua.CheckArgsCount(L, 2);
 			// Operands are read without a type check. A value that is not a UnityEngine.Object
 			// makes the cast throw, and the script sees it as a Lua error.
-			UnityEngine.Object @object = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 1);
-			UnityEngine.Object object2 = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 2);
+			UnityEngine.Object lhs = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 1);
+			UnityEngine.Object rhs = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 2);
 			// Both operands are typed UnityEngine.Object, so Unity's overloaded == applies, and it
 			// treats a destroyed object as equal to null.
-			bool b = @object == object2;
+			bool b = lhs == rhs;
 			LuaInterface.LuaDLL.lua_pushboolean(L, b);
 			result = 1;
 		}
@@ -401,7 +401,7 @@ public class UIEventListenerWrap
 			float _interval = uIEventListener._interval;
 			// The float is widened to double for Lua. A value set from Lua may not read back
 			// exactly because the setter narrowed it: 0.1 written comes back as 0.100000001490116.
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)_interval);
+			LuaInterface.LuaDLL.lua_pushnumber(L, _interval);
 			result = 1;
 		}
 		catch (System.Exception e)
@@ -421,7 +421,7 @@ public class UIEventListenerWrap
 			o = LuaInterface.ToLua.ToObject(L, 1);
 			UIEventListener uIEventListener = (UIEventListener)o;
 			float _doubleClickDelay = uIEventListener._doubleClickDelay;
-			LuaInterface.LuaDLL.lua_pushnumber(L, (double)_doubleClickDelay);
+			LuaInterface.LuaDLL.lua_pushnumber(L, _doubleClickDelay);
 			result = 1;
 		}
 		catch (System.Exception e)
