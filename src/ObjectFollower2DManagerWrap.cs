@@ -14,20 +14,20 @@ public class ObjectFollower2DManagerWrap
 		// The base type MonoBehaviour makes Lua look up missing members on the base class's
 		// metatable. That base class has to be registered as well.
 		L.BeginClass(typeof(ObjectFollower2DManager), typeof(MonoBehaviour), null);
-		L.RegFunction("Get", (LuaCSFunction)Get);
-		L.RegFunction("AddObjectFollower", (LuaCSFunction)AddObjectFollower);
-		L.RegFunction("RemoveObjectFollowerInfo", (LuaCSFunction)RemoveObjectFollowerInfo);
-		L.RegFunction("UpdateItemWorldOffset", (LuaCSFunction)UpdateItemWorldOffset);
-		L.RegFunction("UpdateItemUIOffset", (LuaCSFunction)UpdateItemUIOffset);
-		L.RegFunction("SetItemVisible", (LuaCSFunction)SetItemVisible);
-		L.RegFunction("SetItemTarget", (LuaCSFunction)SetItemTarget);
+		L.RegFunction("Get", Get);
+		L.RegFunction("AddObjectFollower", AddObjectFollower);
+		L.RegFunction("RemoveObjectFollowerInfo", RemoveObjectFollowerInfo);
+		L.RegFunction("UpdateItemWorldOffset", UpdateItemWorldOffset);
+		L.RegFunction("UpdateItemUIOffset", UpdateItemUIOffset);
+		L.RegFunction("SetItemVisible", SetItemVisible);
+		L.RegFunction("SetItemTarget", SetItemTarget);
 		// Uses UnityEngine.Object equality, so a destroyed manager compares equal to nil. Without
 		// this metamethod, Lua would compare userdata by identity only.
-		L.RegFunction("__eq", (LuaCSFunction)op_Equality);
-		L.RegFunction("__tostring", (LuaCSFunction)ToLua.op_ToString);
-		L.RegVar("OUT_SCREEN_OFFSET", (LuaCSFunction)get_OUT_SCREEN_OFFSET, (LuaCSFunction)set_OUT_SCREEN_OFFSET);
-		L.RegVar("infoMap", (LuaCSFunction)get_infoMap, (LuaCSFunction)set_infoMap);
-		L.RegVar("targetMissCallback", (LuaCSFunction)get_targetMissCallback, (LuaCSFunction)set_targetMissCallback);
+		L.RegFunction("__eq", op_Equality);
+		L.RegFunction("__tostring", ToLua.op_ToString);
+		L.RegVar("OUT_SCREEN_OFFSET", get_OUT_SCREEN_OFFSET, set_OUT_SCREEN_OFFSET);
+		L.RegVar("infoMap", get_infoMap, set_infoMap);
+		L.RegVar("targetMissCallback", get_targetMissCallback, set_targetMissCallback);
 		L.EndClass();
 	}
 
@@ -68,10 +68,10 @@ public class ObjectFollower2DManagerWrap
 			// Lua numbers are doubles and the cast truncates, so 3.7 becomes key 3. Keys must be
 			// whole numbers from 0 to uint.MaxValue. A negative number does not give a defined
 			// key.
-			uint num = (uint)LuaDLL.luaL_checknumber(L, 2);
+			uint key = (uint)LuaDLL.luaL_checknumber(L, 2);
 			RectTransform follower = (RectTransform)ToLua.CheckUnityObject(L, 3, typeof(RectTransform));
 			Transform target = (Transform)ToLua.CheckUnityObject(L, 4, typeof(Transform));
-			objectFollower2DManager.AddObjectFollower(num, follower, target);
+			objectFollower2DManager.AddObjectFollower(key, follower, target);
 			result = 0;
 		}
 		catch (Exception e)
@@ -236,9 +236,9 @@ public class ObjectFollower2DManagerWrap
 			ToLua.PushObject(L, o);
 			result = 1;
 		}
-		catch (Exception arg)
+		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, arg, (obj == null) ? "attempt to index infoMap on a nil value" : arg.Message);
+			result = LuaDLL.toluaL_exception(L, e, (obj == null) ? "attempt to index infoMap on a nil value" : e.Message);
 		}
 		return result;
 	}
@@ -253,12 +253,12 @@ public class ObjectFollower2DManagerWrap
 			obj = ToLua.ToObject(L, 1);
 			ObjectFollower2DManager objectFollower2DManager = (ObjectFollower2DManager)obj;
 			Action<uint, bool> callback = objectFollower2DManager.targetMissCallback;
-			ToLua.Push(L, (Delegate)callback);
+			ToLua.Push(L, callback);
 			result = 1;
 		}
-		catch (Exception arg)
+		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, arg, (obj == null) ? "attempt to index targetMissCallback on a nil value" : arg.Message);
+			result = LuaDLL.toluaL_exception(L, e, (obj == null) ? "attempt to index targetMissCallback on a nil value" : e.Message);
 		}
 		return result;
 	}
@@ -295,9 +295,9 @@ public class ObjectFollower2DManagerWrap
 			objectFollower2DManager.infoMap = infoMap;
 			result = 0;
 		}
-		catch (Exception arg)
+		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, arg, (obj == null) ? "attempt to index infoMap on a nil value" : arg.Message);
+			result = LuaDLL.toluaL_exception(L, e, (obj == null) ? "attempt to index infoMap on a nil value" : e.Message);
 		}
 		return result;
 	}
@@ -326,9 +326,9 @@ public class ObjectFollower2DManagerWrap
 			objectFollower2DManager.targetMissCallback = targetMissCallback;
 			result = 0;
 		}
-		catch (Exception arg)
+		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, arg, (obj == null) ? "attempt to index targetMissCallback on a nil value" : arg.Message);
+			result = LuaDLL.toluaL_exception(L, e, (obj == null) ? "attempt to index targetMissCallback on a nil value" : e.Message);
 		}
 		return result;
 	}
