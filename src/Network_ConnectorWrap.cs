@@ -26,7 +26,7 @@ public class Network_ConnectorWrap
 		L.RegFunction("New", new LuaInterface.LuaCSFunction(Network_ConnectorWrap._CreateNetwork_Connector));
 		L.RegFunction("__tostring", new LuaInterface.LuaCSFunction(LuaInterface.ToLua.op_ToString));
 		// Registered as a constant, so scripts can read FlashSecureSize but cannot change it.
-		L.RegConstant("FlashSecureSize", 189.0);
+		L.RegConstant("FlashSecureSize", Network.Connector.FlashSecureSize);
 		L.RegVar("_connectStateFunc", new LuaInterface.LuaCSFunction(Network_ConnectorWrap.get__connectStateFunc), new LuaInterface.LuaCSFunction(Network_ConnectorWrap.set__connectStateFunc));
 		L.RegVar("OfflineCallback", new LuaInterface.LuaCSFunction(Network_ConnectorWrap.get_OfflineCallback), new LuaInterface.LuaCSFunction(Network_ConnectorWrap.set_OfflineCallback));
 		L.RegVar("_isCallbackConnectFailed", new LuaInterface.LuaCSFunction(Network_ConnectorWrap.get__isCallbackConnectFailed), new LuaInterface.LuaCSFunction(Network_ConnectorWrap.set__isCallbackConnectFailed));
