@@ -48,7 +48,7 @@ public class CameraTarget {
 	}
 
 
-	void Awkae(){
+	void Awake(){
 		if( _target ) {
 			gameObject.transform.position = _target.position;
 			gameObject.transform.rotation = _target.rotation;
